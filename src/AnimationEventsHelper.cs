@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class AnimationEventsHelper : MonoBehaviour
+{
+    public WeaponController weaponController;
+
+    public void MeleeTriggerOff()
+    {
+        weaponController.SwitchMeleeTrigger(false);
+    }
+}

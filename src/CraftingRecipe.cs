@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class CraftingRecipe {
+    public RecipeList recList;
+    public ItemType result;
+    public CraftingIngredient[] ingredients;
+}

@@ -1,0 +1,43 @@
+using UnityEngine;
+
+public class TransformStation1 : MonoBehaviour {
+
+
+	public int Count;
+	public float timeLeft = 5.0f;
+	// Use this for initialization
+	void Start () {
+
+		int rr = 0;
+		int random1 = 0;
+		int random2 =0;
+
+		if (Count == 1) {// 1 point
+
+			random1 = 0;
+			random2 = 2;
+
+		}
+		if (Count == 2) {// 2 point
+
+			random1 = 3;
+			random2 = 5;
+
+		}
+		if (Count == 3) {// 3 point
+
+			random1 = 6;
+			random2 = 8;
+
+		}
+		rr = Random.Range(random1,random2);
+		transform.position = GameController.Instance.stations[rr].transform.position;
+
+		if (PlayerPrefs.HasKey ("PS2X") && PlayerPrefs.HasKey ("PS2Y") && PlayerPrefs.HasKey ("PS2Z")) {
+
+			transform.position = GameObject.Find("station1").transform.position;
+		}
+
+		Debug.Log("###########POSITION"+rr);
+	}
+}

@@ -1,0 +1,50 @@
+using UnityEngine;
+
+public class helicfire : MonoBehaviour
+{
+    public GameObject bulletPrefab;
+    public float weaponGranade_force;
+    public float weaponGranade_forceH;
+    public float weaponGranade_rotation;
+    public bool canFire;
+    public Transform firepoint;
+    int i;
+    public bool isActive;
+	public Vector3 force;
+
+    // Use this for initialization
+    void Start()
+    {
+        canFire = true;
+		isActive = true;
+    }
+
+    void OnTriggerEnter(Collider col)
+    {
+        if (col.tag == "Player" && canFire)
+        {
+            Debug.Log("Fire");
+            GameObject go = (GameObject)Instantiate(bulletPrefab, firepoint.position + this.firepoint.forward * -10, this.transform.rotation);
+            force = col.gameObject.transform.position - this.transform.position;
+            force.Normalize();
+
+            go.transform.GetComponent<Rigidbody>().AddForce(force * Random.Range(10, 50), ForceMode.Impulse);
+            canFire = false;
+            i = 40;
+        }
+    }
+
+    void Update()
+    {
+
+        if (isActive)
+        {
+            i--;
+            Debug.Log("CanFire");
+            if (i <= 0)
+                if (!canFire)
+                    canFire = true;
+        }
+
+    }
+}

@@ -1,0 +1,22 @@
+using UnityEngine;
+
+public class optimizer : MonoBehaviour
+{
+
+    void Start()
+    {
+
+
+    }
+    void Update()
+    {
+
+
+
+
+    }
+
+
+
+
+}

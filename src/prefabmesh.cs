@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class prefabmesh : MonoBehaviour {
+
+	public MeshFilter mesh;
+}

@@ -1,0 +1,49 @@
+/*
+ * Moves this object to a random entry of GameController.Instance.stations picked by Count, then
+ * replaces that spot with the saved PS2X/PS2Y/PS2Z integers if all three keys exist. A stored ST2D
+ * of 1 destroys the object.
+ */
+using UnityEngine;
+
+public class trst1 : MonoBehaviour
+{
+	public int Count = 0;
+	public float timeLeft = 5.0f;
+
+	void Start()
+	{
+		int coretemp1 = PlayerPrefs.GetInt("ST2D", 0);
+		if (PlayerPrefs.HasKey("ST2D") && coretemp1 == 1)
+		{
+			Destroy(gameObject);
+		}
+		int rr = 0;
+		int start = 0;
+		int finish = 0;
+		if (Count == 1)
+		{
+			start = 0;
+			finish = 2;
+		}
+		if (Count == 2)
+		{
+			start = 3;
+			finish = 5;
+		}
+		if (Count == 3)
+		{
+			start = 6;
+			finish = 8;
+		}
+		// Int Random.Range excludes finish, so Count 1 gives index 0 or 1, 2 gives 3 or 4, 3 gives
+		// 6 or 7, and any other Count gives 0.
+		rr = Random.Range(start, finish);
+		transform.position = GameController.Instance.stations[rr].transform.position;
+		if ((PlayerPrefs.HasKey("PS2X")) && (PlayerPrefs.HasKey("PS2Y")) && (PlayerPrefs.HasKey("PS2Z")))
+		{
+			Debug.Log("Load ST2 from PP");
+			transform.position = new Vector3(PlayerPrefs.GetInt("PS2X"), PlayerPrefs.GetInt("PS2Y"), PlayerPrefs.GetInt("PS2Z"));
+
+		}
+	}
+}

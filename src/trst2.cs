@@ -1,0 +1,48 @@
+/*
+ * Does the same placement as trst1 but uses the ST3D flag and PS3X/PS3Y/PS3Z keys. It also logs
+ * the chosen station index.
+ */
+using UnityEngine;
+
+public class trst2 : MonoBehaviour
+{
+	public int Count = 0;
+	public float timeLeft = 5.0f;
+
+	void Start()
+	{
+		int coretemp2 = PlayerPrefs.GetInt("ST3D", 0);
+		if (PlayerPrefs.HasKey("ST3D") && coretemp2 == 1)
+		{
+			Destroy(gameObject);
+		}
+		int rr = 0;
+		int start = 0;
+		int finish = 0;
+		if (Count == 1)
+		{
+			start = 0;
+			finish = 2;
+		}
+		if (Count == 2)
+		{
+			start = 3;
+			finish = 5;
+		}
+		if (Count == 3)
+		{
+			start = 6;
+			finish = 8;
+		}
+		// Because finish is excluded, the picks are indices 0–1, 3–4 or 6–7, and any other Count
+		// falls back to 0.
+		rr = Random.Range(start, finish);
+		transform.position = GameController.Instance.stations[rr].transform.position;
+		if ((PlayerPrefs.HasKey("PS3X")) && (PlayerPrefs.HasKey("PS3Y")) && (PlayerPrefs.HasKey("PS3Z")))
+		{
+			Debug.Log("Load ST3 from PP");
+			transform.position = new Vector3(PlayerPrefs.GetInt("PS3X"), PlayerPrefs.GetInt("PS3Y"), PlayerPrefs.GetInt("PS3Z"));
+		}
+		Debug.Log("###########POSITION" + rr);
+	}
+}
