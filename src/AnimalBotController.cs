@@ -124,7 +124,7 @@ public class AnimalBotController : MonoBehaviour
 	float tt = 0;
 	void FixedUpdate()
     {
-        if (GameController.Instance.playerData.gameState == GameState.Game)
+        if (GameController.Instance.playerData.gameState == GameState.Play)
         {
             if (_isAlive)
             {
@@ -232,7 +232,7 @@ public class AnimalBotController : MonoBehaviour
                                 if (currentDistance < distToAttack * 0.5f) _runSpeed = 0;
                                 else _runSpeed = moveSpeed;
                             }
-                            else if (currentDistance < distToFollow && isAggressive == BotAggressiveness.Neutral)
+                            else if (currentDistance < distToFollow && isAggressive == BotAggressiveness.Flee)
                             {
                                 transform.rotation = Quaternion.Euler(new Vector3(0, _tq.eulerAngles.y, 0));
 

@@ -86,7 +86,7 @@ public class Box_pack : InventoryPanel
     {
         for (int i = 0; i < type.Length; i++)
         {
-            if (type[i] != ItemType.None)
+            if (type[i] != ItemType.Fists)
             {
                 InventoryItem item;
                 if (itemsDictionary.ContainsKey(type[i]))

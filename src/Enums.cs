@@ -232,7 +232,8 @@ public enum ItemType
     U_Corridor_X,
     U_Corridor_G,
     U_Corridor_T,
-    U_Corridor_Vertical
+    U_Corridor_Vertical,
+    Machete
 }
 
 public enum ItemUsingType

@@ -48,7 +48,6 @@ public class IntroAndSkip : MonoBehaviour
         if (i >= objectsToSkip.Length - 1)
         {
             playIntro.FinishCamera();
-            PlayerPrefs.SetString("tutor", "true");
             gameController.SwitchIntro(false);
             gameController.OpenTutor();
         }

@@ -1,16 +1,5 @@
 using UnityEngine;
 
-public enum ItemUsingType {
-	NotSet,
-	Eat,
-	Equip,
-	Use,
-	PlayPhrase,
-	Poot,
-	Loot,
-	Drop
-}
-
 [System.Serializable]
 public class ItemStats
 {

@@ -158,7 +158,7 @@ public class PlayerData : MonoBehaviour
 	{
 		UpdateHealth();
 
-		if(gameState == GameState.Gameplay)
+		if(gameState == GameState.Play)
 		{
 			
 			if(useEnergy)

@@ -116,7 +116,7 @@ public class SpawnAnimalBot : MonoBehaviour {
 							) as GameObject;
 						}
 						else
-							if(type == BotTypeT.Wild)
+							if(type == BotTypeT.Ground)
 						{
 							g = Instantiate( 
 								Resources.Load("Bots/" + prefabNames[ Random.Range(0, prefabNames.Length) ]) , 

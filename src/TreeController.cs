@@ -67,8 +67,8 @@ public class TreeController : MonoBehaviour
 			UpdateHealth();
 
 			GameController.Instance.playerData.barHPobj.gameObject.SetActive(true);
-			GameController.Instance.playerData.barHPobj.SetMax((float)treeHealthMax);
-			GameController.Instance.playerData.barHPobj.SetCurrent((float)treeHealth);
+			GameController.Instance.playerData.barHPobj.SetMax(treeHealthMax);
+			GameController.Instance.playerData.barHPobj.SetCurrent(treeHealth);
 
 			if (chopSound != null)
 				chopSound.Play();

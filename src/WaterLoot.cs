@@ -59,7 +59,7 @@ public class WaterLoot : MonoBehaviour
                         if (itemStats.usingType == ItemUsingType.Use
                             || itemStats.usingType == ItemUsingType.Eat)
                         {
-                            if (itemStats.type != ItemType.Active)
+                            if (itemStats.type != ItemType.Fists)
                             {
                                 whatToLoot[i].type = item;
                                 // The count is 1 or 2, because the int upper bound is exclusive.

@@ -23,6 +23,7 @@ namespace SDKManagement
 
     public enum SDKStatus
     {
+        NOT_INIT,
         CANCELED,
         WAITING,
         FAILED,
