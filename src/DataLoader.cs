@@ -39,12 +39,14 @@ public class DataLoader : MonoBehaviour {
 				recipes = new CraftingRecipe[strLines.Length];
 				for (int i = 0; i < recipes.Length; i++) {
 					strLine = strLines [i].Split ('\t');
+					recipes [i] = new CraftingRecipe ();
 				}
 			}
 			if (k == 50) {
 				for (int i = 0; i < strLines.Length; i++) {
 					strLine = strLines [i].Split ('\t');
 					recipes [i].ingredients = new CraftingIngredient[(strLine.Length - 1) / 2];
+					for (int l = 0; l < recipes [i].ingredients.Length; l++) recipes [i].ingredients [l] = new CraftingIngredient ();
 				}
 			}
 			if (k == 100) {
