@@ -101,6 +101,7 @@ public static class Host
         var ev = new PointerEventData(EventSystem.current) { pointerDrag = item, position = new Vector2(target.transform.position.x, target.transform.position.y) };
         foreach (IBeginDragHandler h in item.GetComponents<IBeginDragHandler>()) h.OnBeginDrag(ev);
         foreach (IDragHandler h in item.GetComponents<IDragHandler>()) h.OnDrag(ev);
+        Engine.Frame();
         for (Transform t = target.transform; t != null; t = t.parent)
         {
             IDropHandler[] drops = t.GetComponents<IDropHandler>();

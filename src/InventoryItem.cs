@@ -115,6 +115,8 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 	}
 
 	public void OnBeginDrag (PointerEventData eventData) {
+		itemBeingDragged = this;
+		StartCoroutine (PrepareToDrag ());
 	}
 
 	IEnumerator PrepareToDrag () {
@@ -136,6 +138,8 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 	}
 
 	public void OnEndDrag (PointerEventData eventData) {
+		itemBeingDragged = null;
+		canvasGroup.blocksRaycasts = true;
 	}
 
 	public ItemStats itemStats;
