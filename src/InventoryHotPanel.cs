@@ -51,7 +51,7 @@ public class InventoryHotPanel : InventoryPanel {
 				if (count > 0) {
 					item.count = count;
 				} else {
-					item.count = count;
+					RemoveItem (type);
 				}
 			}
 		}
