@@ -210,7 +210,7 @@ namespace UnityEngine
         // Overlapping pairs of the last step; the value says whether it is a trigger contact.
         static Dictionary<Pair, bool> contacts = new Dictionary<Pair, bool>();
 
-        /// <summary>One fixed step: moves rigidbodies, then sends the contact messages of pairs that began or ended overlapping.</summary>
+        /// <summary>One fixed step: moves rigidbodies, then sends the contact messages of pairs that ended, then of those that began overlapping.</summary>
         internal static void EngineStep()
         {
             float dt = Time.fixedDeltaTime;
@@ -239,8 +239,8 @@ namespace UnityEngine
                 }
             Dictionary<Pair, bool> before = contacts;
             contacts = now;
-            foreach (var kv in now) if (!before.ContainsKey(kv.Key)) Send(kv.Key, kv.Value, true);
             foreach (var kv in before) if (!now.ContainsKey(kv.Key)) Send(kv.Key, kv.Value, false);
+            foreach (var kv in now) if (!before.ContainsKey(kv.Key)) Send(kv.Key, kv.Value, true);
         }
 
         static void Send(Pair p, bool trigger, bool enter)
