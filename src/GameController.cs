@@ -256,7 +256,6 @@ public class GameController : MonoBehaviour
         {
             kCastle = 1;
         }
-        kPrefs += kCastle;
         bool canBuild = true;
         for (int i = 0; i < type.Length && canBuild != false; i++)
         {
@@ -276,12 +275,13 @@ public class GameController : MonoBehaviour
         }
         if (canBuild)
         {
+            kPrefs += kCastle;
             for (int t = 0; t < type.Length; t++)
             {
                 for (int c = 0; c < count[t]; c++)
                 {
                     Instance.ConsumeItem(type[t]);
-                    for (int i = 0; i <= kPrefs; i++)
+                    for (int i = 0; i < kPrefs; i++)
                     {
                         Instance.castleNew[i].SetActive(true);
                         Instance.castleOld.SetActive(false);
