@@ -3,7 +3,7 @@ using UnityEngine.UI;
 public class TextDaySurvival : MonoBehaviour {
 
 	Text txt;
-	DayNightSurvival days = new DayNightSurvival();
+	public DayNightSurvival days;
 
 	void Awake () {
 
