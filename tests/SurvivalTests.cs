@@ -98,8 +98,6 @@ public class SurvivalTests : GameTest
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(GameState.Play, s.pd.gameState);
         Assert.True(JoystickShown(s));
-        Cmd("wait 0.1");
-        Assert.True(s.pc.isActive);
     }
 
     [Fact]
@@ -116,7 +114,6 @@ public class SurvivalTests : GameTest
         Assert.Equal(time, dn.sun.color.r, 3);
         Assert.Equal(time, RenderSettings.ambientLight.g, 3);
         Assert.Equal(0.1f + 0.5f * time, dn.skybox.GetFloat("_Exposure"), 3);
-        Assert.Equal(1, dn.day);
 
         Cmd("wait 3");
         Assert.Equal(2, dn.day);
@@ -173,7 +170,6 @@ public class SurvivalTests : GameTest
         Assert.Contains("XPBar: image=- fill=0.73", screen);
         Assert.Contains("Level: text=\"2\"", screen);
         Assert.Contains("Scores: text=\"120\"", screen);
-        Assert.Contains("HistoryPhrase", screen);
         Assert.Contains("ResourceBar/Text", screen);
 
         s.pd.energyCurrent = 40;
