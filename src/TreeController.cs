@@ -29,7 +29,7 @@ public class TreeController : MonoBehaviour
 	public bool isFinite = false;
 	public bool isRandom = false;
 	private Rigidbody rbody;
-	private bool hasFruits;
+	private bool hasFruits = true;
 	private float timer;
 	private Vector3 position;
 
