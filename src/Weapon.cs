@@ -482,8 +482,8 @@ public class Weapon : MonoBehaviour
                         bot.health -= (Random.Range(damage / 2, damage));
                         GameController.Instance.agression++;
                         GameController.Instance.playerData.barHPobj.gameObject.SetActive(true);
-                        GameController.Instance.playerData.barHPobj.SetCurrent(bot.health);
                         GameController.Instance.playerData.barHPobj.SetMax(bot.maxhealth);
+                        GameController.Instance.playerData.barHPobj.SetCurrent(bot.health);
                         GameController.Instance.playerData.barHPobj.Activebar(4);
                     }
                     else
