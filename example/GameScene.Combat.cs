@@ -1,7 +1,6 @@
 // The game scene's combat and gathering: trees, a rock, a water plant, a flower, an animal and a bot target,
 // a pond on the Water layer, coins, a health pack, map parts, a trap, grenade throwers with a tank and a helicopter.
 using UnityEngine;
-using UnityEngine.UI;
 using static Scenes;
 
 public partial class GameScene
