@@ -234,7 +234,7 @@ public class CombatTests : GameTest
         Fire();
         Assert.InRange(rod.fishTimer, 21, 40);
         Assert.False(rod.fishing.tipCollider.enabled);
-        Cmd("wait 41");
+        Cmd("wait " + (rod.fishTimer + 1.2f).ToString(CultureInfo.InvariantCulture));
         Assert.Equal(1, Count(ItemType.Fish));
         Assert.True(rod.canFire);
         Assert.False(rod.bowIsPulled);

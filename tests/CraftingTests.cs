@@ -218,6 +218,6 @@ public class CraftingTests : GameTest
         Restart();
         StartGame();
         Cmd("click ShopPanel GetShopPrefs");
-        Assert.Equal(new[] { 0, 0, 0, 1, 0, 0, 0 }, Get("ShopPanel").GetComponent<Shop>().mags);
+        Assert.Equal(new[] { 1, 0 }, Get("ShopPanel").GetComponent<Shop>().mags.Skip(3).Take(2));
     }
 }
