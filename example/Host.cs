@@ -144,13 +144,14 @@ public static class Host
         return v == null ? "null" : Convert.ToString(v, Inv);
     }
 
-    /// <summary>Every active UI element of the canvases: texts, image fill and sprite, buttons.</summary>
+    /// <summary>Every visible UI element of the canvases (active, not scaled to zero): texts, image fill and sprite, buttons.</summary>
     public static string Screen()
     {
         var sb = new System.Text.StringBuilder();
         foreach (Canvas canvas in UnityEngine.Object.FindObjectsOfType<Canvas>().Where(c => c.transform.parent == null || c.transform.parent.GetComponentInParent<Canvas>() == null))
             foreach (Transform t in canvas.GetComponentsInChildren<Transform>())
             {
+                if (t.lossyScale.x == 0 || t.lossyScale.y == 0) continue;
                 string line = "";
                 Text text = t.GetComponent<Text>();
                 if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) line += " text=\"" + text.text.Replace("\n", "\\n") + "\"";

@@ -21,8 +21,8 @@ public class BuildingTests : GameTest
         GameObject box = s.gc.creator.obj;
         Assert.Equal(-1000, box.transform.position.y);
         Assert.Equal("BBoxMesh", s.gc.creator.GetComponent<MeshFilter>().mesh.name);
-        Assert.Equal(Vector3.one, s.gc.btnCreator.transform.localScale);
-        Assert.Equal(Vector3.one, s.gc.Slider.transform.localScale);
+        Assert.Contains("PlayingPanel/BtnCreator: [button]", Screen());
+        Assert.Contains("PlayingPanel/RotationSlider: slider=0", Screen());
         Cmd("click RotationSlider set_value 90");
         Cmd("wait 0.1");
         Near(new Vector3(5.44f, 0, 10.88f), s.gc.creator.transform.position);
@@ -34,7 +34,7 @@ public class BuildingTests : GameTest
         Assert.False(InventoryBackpack.Instance.itemsDictionary.ContainsKey(ItemType.BBox));
         Assert.Contains(s.gc.buildsaver.builds, b => b.it == ItemType.BBox && b.G_O == box);
         Assert.Equal(Vector3.zero, s.gc.creator.transform.localScale);
-        Assert.Equal(Vector3.zero, s.gc.btnCreator.transform.localScale);
+        Assert.DoesNotContain("BtnCreator", Screen());
 
         Cmd("move FPSController 5.4 1 10");
         Cmd("click BtnLoot onClick");
