@@ -43,8 +43,9 @@ public static class Host
                 case "drag": Drag(Get(a[1]), Get(a[2])); Engine.Frame(); break;
                 case "swipe":
                     Input.AddTouch(new Touch { position = new Vector2(F(a[1]), F(a[2])), phase = TouchPhase.Moved });
+                    Input.AddTouch(new Touch { position = new Vector2(F(a[3]), F(a[4])), phase = TouchPhase.Moved });
                     Input.AddTouch(new Touch { position = new Vector2(F(a[3]), F(a[4])), phase = TouchPhase.Ended });
-                    Engine.Run(0.06f); break;
+                    Engine.Run(0.08f); break;
                 case "show": Console.WriteLine(Show(Get(a[1]))); break;
                 case "screen": Console.WriteLine(Screen()); break;
                 default: Console.WriteLine("unknown command: " + a[0]); break;

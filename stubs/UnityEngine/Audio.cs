@@ -19,7 +19,7 @@ namespace UnityEngine
         public bool loop { get; set; }
         public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
-        /// <summary>True from Play until Stop or Pause (clips are not timed).</summary>
+        /// <summary>True from Play or PlayOneShot until Stop or Pause (clips are not timed).</summary>
         public bool isPlaying { get; private set; }
 
         public void Play()
@@ -28,7 +28,7 @@ namespace UnityEngine
             isPlaying = true;
         }
         public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
-        public void PlayOneShot(AudioClip clip, float volumeScale) { }
+        public void PlayOneShot(AudioClip clip, float volumeScale) { Play(); }
         public void Stop() { isPlaying = false; }
         public void Pause() { isPlaying = false; }
     }
