@@ -3,7 +3,7 @@ using UnityEngine;
 public class StationPoint : MonoBehaviour {
 
 	Transform tr;
-	Transform trs;
+	public Transform trs;
 	public Transform pltr;
 	public Transform stnn;
 	RectTransform rt;
@@ -14,7 +14,7 @@ public class StationPoint : MonoBehaviour {
 	public float ky = 0.54210526f;
 
 	// Use this for initialization
-	void Start () {
+	void Awake () {
 		tr = transform;
 		pltr = GameObject.Find ("station").transform;
 		stnn = GameObject.Find ("station").transform;
