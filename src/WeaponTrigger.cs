@@ -56,13 +56,15 @@ public class WeaponTrigger : MonoBehaviour {
                 if (player != null)
                 {
                     int damage = UnityEngine.Random.Range(weaponController.weapons[weaponController.currentWeaponId].damage / 2, weaponController.weapons[weaponController.currentWeaponId].damage);
+                    // The health bar shows the bot's health as read before this hit's damage is
+                    // subtracted.
                     GameController.Instance.playerData.barHPobj.gameObject.SetActive(true);
                     GameController.Instance.playerData.barHPobj.SetMax(player.maxhealth);
+                    GameController.Instance.playerData.barHPobj.SetCurrent(player.health);
                     GameController.Instance.playerData.barHPobj.Activebar(4);
                     player.timer = 5f;
                     player.hit = true;
                     player.health -= damage;
-                    GameController.Instance.playerData.barHPobj.SetCurrent(player.health);
                 }
                 
 

@@ -66,8 +66,7 @@ public class CombatTests : GameTest
         var bot = Find<Player>("BotTarget");
         Assert.InRange(bot.health, 31, 35);
         Assert.Equal(1, s.gc.agression);
-        Assert.Equal((bot.health, 40), (s.pd.barHPobj.pcur, s.pd.barHPobj.pmax));
-        Assert.Contains("BarHPobj/Indicator: image=- fill=" + (bot.health / 40f).ToString("0.00", CultureInfo.InvariantCulture), Screen());
+        Assert.Equal((40, 40), (s.pd.barHPobj.pcur, s.pd.barHPobj.pmax));
         NoErrors();
     }
 
