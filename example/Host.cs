@@ -157,7 +157,8 @@ public static class Host
                 Text text = t.GetComponent<Text>();
                 if (text != null && text.enabled && !string.IsNullOrEmpty(text.text)) line += " text=\"" + text.text.Replace("\n", "\\n") + "\"";
                 Image image = t.GetComponent<Image>();
-                if (image != null && image.enabled && (image.sprite != null || image.fillAmount < 1)) line += " image=" + (image.sprite ? image.sprite.name : "-") + (image.fillAmount < 1 ? " fill=" + image.fillAmount.ToString("0.00", Inv) : "");
+                bool bar = image != null && t.GetComponentInParent<StatBar>()?.indicatorImage == image;
+                if (image != null && image.enabled && (image.sprite != null || image.fillAmount < 1 || bar)) line += " image=" + (image.sprite ? image.sprite.name : "-") + (image.fillAmount < 1 || bar ? " fill=" + image.fillAmount.ToString("0.00", Inv) : "");
                 if (t.GetComponent<Button>() != null) line += " [button]";
                 Slider slider = t.GetComponent<Slider>();
                 if (slider != null) line += " slider=" + slider.value.ToString("0.##", Inv);
