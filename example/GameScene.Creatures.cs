@@ -13,13 +13,12 @@ public partial class GameScene
         player.layer = 8; // the armed bots' sight ray looks on layer 8
         if (player.GetComponent<AudioSource>() == null) player.AddComponent<AudioSource>();
         if (player.GetComponent<FirstPersonController>() == null) player.AddComponent<FirstPersonController>();
-        spawnbotonwp._carAIs = null; // the car list is cached per run: this build's prefabs
+        spawnbotonwp._carAIs = null; // a static cache that outlives a restart of the host: a new start has none
         Transform root = Obj("Creatures", world).transform;
 
         prefabmaster pm = Obj("prefabmaster", root).AddComponent<prefabmaster>();
         pm.bloodman = Effect("BloodMan");
         pm.bloodwoman = Effect("BloodWoman");
-        pm.blood = Effect("Blood");
         if (!gc.explosion) gc.explosion = Effect("Explosion");
         foreach (Vector3 p in new[] { new Vector3(-80, 1, -60), new Vector3(-100, 1, -80), new Vector3(-80, 1, -100), new Vector3(-60, 1, -80) })
             Obj("ManPoint", p, root).tag = "ManPoint";
@@ -63,9 +62,6 @@ public partial class GameScene
             a.isAnimation = type == BotTypeT.Fish;
             a.animationObject = Obj("Model", g.transform, a.isAnimation ? typeof(Animation) : typeof(Animator));
             a.attackingPlace = Obj("AttackingPlace", new Vector3(0, 0, 1), g.transform);
-            a.soundAttack = AudioClip.Create(name + "Attack", 1, 1, 1, false);
-            a.soundGetHit = AudioClip.Create(name + "Hit", 1, 1, 1, false);
-            a.soundDeath = AudioClip.Create(name + "Death", 1, 1, 1, false);
             BotHPBar bar = Obj("HPBar", new Vector3(0, 1.5f, 0), g.transform).AddComponent<BotHPBar>();
             bar.redBar = Obj("Red", bar.transform, typeof(MeshRenderer)).transform;
             bar.whiteBar = Obj("White", bar.transform, typeof(MeshRenderer)).transform;
@@ -136,7 +132,7 @@ public partial class GameScene
             b.weapons = BotWeapons(g, (ItemType.Pistol, WeaponType.Gun, 50), (ItemType.Fists, WeaponType.Melee, 5));
             b.weaponsMesh = Meshes(g, 2);
             b.animator = g.GetComponent<Animator>();
-            b.BotRagDoll = ragdoll; b.sndDeath = sndBotDeath; b.coin = coin;
+            b.BotRagDoll = ragdoll; b.sndDeath = sndBotDeath;
             return g;
         });
         GameObject shooter = Engine.Prefab(() =>
