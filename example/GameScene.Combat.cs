@@ -54,7 +54,7 @@ public partial class GameScene
         flower.gethealthmax = 30;
 
         // Animals live under a spawn point (switched off here) that they leave when they die.
-        GameObject spawn = Obj("AnimalSpawn", new Vector3(46, 0, 30), area);
+        GameObject spawn = Obj("GoatSpawn", new Vector3(46, 0, 30), area);
         spawn.AddComponent<SpawnAnimalBot>().enabled = false;
         GameObject goat = Obj("Goat", new Vector3(46, 0, 30), spawn.transform, typeof(Rigidbody), typeof(Animator));
         goat.tag = "Animal";
@@ -114,13 +114,13 @@ public partial class GameScene
         tank.GetComponent<Rigidbody>().isKinematic = true;
         Box(tank, new Vector3(3, 2, 4));
         Obj("WP1", new Vector3(70, 1.6f, 120), area).tag = "WP";
-        GameObject heli = Obj("Helicopter", new Vector3(70, 1.6f, 94), area, typeof(Rigidbody));
+        GameObject heli = Obj("TargetHelicopter", new Vector3(70, 1.6f, 94), area, typeof(Rigidbody));
         heli.tag = "Helic";
         heli.GetComponent<Rigidbody>().isKinematic = true;
         heli.GetComponent<Rigidbody>().useGravity = false;
         Box(heli, new Vector3(3, 2, 4));
         heli.AddComponent<helicmove>();
-        Obj("HelicGun", heli.transform).AddComponent<helicfire>().enabled = false;
+        Obj("TargetHelicGun", heli.transform).AddComponent<helicfire>().enabled = false;
 
         // A resource on row z = 30 whose box stands on the ground; the melee trigger reaches it from z = 28.5.
         TreeController Tree(string name, float x, float height, params CraftingIngredient[] loot)

@@ -188,7 +188,7 @@ public class CombatTests : GameTest
         var bomb = Find<WGranade>("Bomb(Clone)");
         Cmd("wait 1.2");
         Assert.False(bomb);
-        GameObject heli = Get("Helicopter");
+        GameObject heli = Get("TargetHelicopter");
         Assert.True(heli.GetComponent<Rigidbody>().useGravity);
         Assert.False(heli.GetComponent<helicmove>().enabled);
         Assert.Contains(heli.transform.Cast<Transform>(), t => t.name == "Fx_fire(Clone)");
