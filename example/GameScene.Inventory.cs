@@ -7,16 +7,16 @@ public partial class GameScene
 {
     partial void AddInventoryScene()
     {
-        // Along z = 30, four apart: things to pick up, a box with random contents, one with its own, a campfire.
-        Loot("LootWood", new Vector3(30, 0.5f, 30), (ItemType.Wood, 2));
-        Loot("LootBanana", new Vector3(34, 0.5f, 30), (ItemType.Banana, 1));
-        Loot("LootKnife", new Vector3(38, 0.5f, 30), (ItemType.Knife, 1));
-        Loot("LootMeat", new Vector3(42, 0.5f, 30), (ItemType.Meat, 2));
-        Loot("Crate", new Vector3(46, 0.5f, 30)).doDestroyObject = false;
-        LootItem chest = Loot("Chest", new Vector3(50, 0.5f, 30), (ItemType.Stone, 3), (ItemType.Berries, 2), (ItemType.Fists, 1));
+        // Along z = -20, four apart: things to pick up, a box with random contents, one with its own, a campfire.
+        Loot("LootWood", new Vector3(30, 0.5f, -20), (ItemType.Wood, 2));
+        Loot("LootBanana", new Vector3(34, 0.5f, -20), (ItemType.Banana, 1));
+        Loot("LootKnife", new Vector3(38, 0.5f, -20), (ItemType.Knife, 1));
+        Loot("LootMeat", new Vector3(42, 0.5f, -20), (ItemType.Meat, 2));
+        Loot("Crate", new Vector3(46, 0.5f, -20)).doDestroyObject = false;
+        LootItem chest = Loot("Chest", new Vector3(50, 0.5f, -20), (ItemType.Stone, 3), (ItemType.Berries, 2), (ItemType.Fists, 1));
         chest.doDestroyObject = false;
         chest.own = true;
-        GameObject fire = Obj("CampfireSpot", new Vector3(56, 0.5f, 30), world);
+        GameObject fire = Obj("CampfireSpot", new Vector3(56, 0.5f, -20), world);
         Box(fire, new Vector3(3, 1, 3), true);
         fire.AddComponent<CookingSpot>().gc = gc;
 

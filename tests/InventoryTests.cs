@@ -8,13 +8,13 @@ public class InventoryTests : GameTest
     static int Count(ItemType t) { return InventoryBackpack.Instance.itemsDictionary.TryGetValue(t, out InventoryItem i) && i ? i.count : 0; }
 
     /// <summary>Walks up to a loot object and presses the loot button.</summary>
-    void LootAt(int x) { Cmd("move FPSController " + x + " 1 30"); Cmd("click BtnLoot onClick"); }
+    void LootAt(int x) { Cmd("move FPSController " + x + " 1 -20"); Cmd("click BtnLoot onClick"); }
 
     [Fact]
     public void WalkingUpToLootShowsTheButtonAndLootingPutsItInTheBackpack()
     {
         GameScene s = StartGame();
-        Cmd("move FPSController 30 1 30");
+        Cmd("move FPSController 30 1 -20");
         Assert.Contains("PlayingPanel/BtnLoot: [button]", Screen());
         Cmd("click BtnLoot onClick");
         Assert.Equal(2, Count(ItemType.Wood));
@@ -25,7 +25,7 @@ public class InventoryTests : GameTest
         Assert.Contains("Backpack/WoodInventoryItem(Clone)/Count: text=\"2\"", Screen());
         Cmd("click BtnCloseInventory onClick");
 
-        Cmd("move FPSController 34 1 30");
+        Cmd("move FPSController 34 1 -20");
         Assert.True(s.gc.btnLoot.activeSelf);
         Cmd("move FPSController 0 1 0");
         Assert.False(s.gc.btnLoot.activeSelf);
@@ -159,7 +159,7 @@ public class InventoryTests : GameTest
     public void CookingAtTheCampfireFriesOneMeat()
     {
         GameScene s = StartGame();
-        Cmd("move FPSController 56 1 30");
+        Cmd("move FPSController 56 1 -20");
         Assert.True(s.gc.CookButton.activeSelf);
         Cmd("click BtnCook onClick");
         Assert.Equal(0, Count(ItemType.FriedMeat));
@@ -169,7 +169,7 @@ public class InventoryTests : GameTest
         Assert.False(s.gc.CookButton.activeSelf);
         Cmd("click BtnCook onClick");
         Assert.Equal(0, Count(ItemType.FriedMeat));
-        Cmd("move FPSController 56 1 30");
+        Cmd("move FPSController 56 1 -20");
         Cmd("click BtnInventory onClick");
         Cmd("click GameController Cook");
         Assert.Equal(1, Count(ItemType.FriedMeat));
