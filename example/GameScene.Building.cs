@@ -82,13 +82,7 @@ public partial class GameScene
         RecipeDetailsBuildings details = Panel("RecipeDetailsBuildings", panel.transform).AddComponent<RecipeDetailsBuildings>();
         details.icon = Img("Icon", details.transform);
         details.Recname = Label("Name", details.transform);
-        for (int i = 0; i < 4; i++)
-        {
-            Image row = Img("Ingredient" + i, details.transform);
-            Img("Image", row.transform);
-            Label("Text", row.transform);
-            row.gameObject.AddComponent<IngredientItem>();
-        }
+        IngredientRows(details.transform);
         details.ButtonCraft = Btn("BtnCraftModule", details.transform, details.Craft);
         foreach (CraftingRecipe r in items.recipes.Where(r => r.recList == RecipeList.UnderwaterBuildings))
         {

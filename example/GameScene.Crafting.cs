@@ -35,13 +35,7 @@ public partial class GameScene
         RecipeDetailsBuildings buildings = Panel("RecipeDetailsBuildings", inventory).AddComponent<RecipeDetailsBuildings>();
         buildings.icon = Img("Icon", buildings.transform);
         buildings.Recname = Label("Name", buildings.transform);
-        for (int i = 0; i < 4; i++)
-        {
-            Image row = Img("Ingredient" + i, buildings.transform);
-            Img("Image", row.transform);
-            Label("Text", row.transform);
-            row.gameObject.AddComponent<IngredientItem>();
-        }
+        IngredientRows(buildings.transform);
         buildings.ButtonCraft = Btn("BtnCraftBuilding", buildings.transform, buildings.Craft);
 
         // The recipe data loader: reads Resources/Data/CraftData over its first frames.

@@ -277,13 +277,7 @@ public partial class GameScene
         RecipeDetails details = Panel("RecipeDetails", inventory).AddComponent<RecipeDetails>();
         details.icon = Img("Icon", details.transform);
         details.Recname = Label("Name", details.transform);
-        for (int i = 0; i < 4; i++)
-        {
-            Image row = Img("Ingredient" + i, details.transform);
-            Img("Image", row.transform);
-            Label("Text", row.transform);
-            row.gameObject.AddComponent<IngredientItem>();
-        }
+        IngredientRows(details.transform);
         Btn("BtnCraft", details.transform, details.Craft);
 
         boxPanel = Panel("BoxPanel", canvas, false).transform;
@@ -297,6 +291,18 @@ public partial class GameScene
         backBox.gameObject.AddComponent<GridLayoutGroup>();
         backBox.itemPrefab = itemPrefab;
         Btn("BtnCloseBox", boxPanel, () => { gc.poot2backpack(); wc.CloseInventory(); });
+    }
+
+    /// <summary>A recipe's ingredient rows: a frame, its "Image" and its text, four of them.</summary>
+    static void IngredientRows(Transform details)
+    {
+        for (int i = 0; i < 4; i++)
+        {
+            Image row = Img("Ingredient" + i, details);
+            Img("Image", row.transform);
+            Label("Text", row.transform);
+            row.gameObject.AddComponent<IngredientItem>();
+        }
     }
 
     /// <summary>Item table: type, class, using type, bullet type; names as InventoryItemNameRes shows them where it does.</summary>
