@@ -188,7 +188,7 @@ public partial class GameScene
         gc.btnStation = Btn("BtnStation", playing, null, false).gameObject;
         gc.CookButton = Btn("BtnCook", playing, gc.Cook, false).gameObject;
         Btn("BtnFire", playing).gameObject.AddComponent<FireButton>().wc = wc;
-        Btn("BtnSave", playing, () => { gc.SaveAllItems(); gc.buildsaver.SaveAllBuilds(); });
+        Btn("BtnSave", playing, () => { gc.savebar.gameObject.SetActive(true); gc.SaveAllItems(); gc.buildsaver.SaveAllBuilds(); });
 
         gc.lootJournal = Panel("LootJournal", canvas).AddComponent<LootJournal>();
         Label("Text", gc.lootJournal.transform);

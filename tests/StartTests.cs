@@ -106,6 +106,10 @@ public class StartTests : GameTest
         Cmd("move FPSController 10 1 20");
         Cmd("click BtnSave onClick");
         Assert.Equal(2, PlayerPrefs.GetInt("item" + (int)ItemType.Wood));
+        Assert.Contains("SaveBar/Indicator: image=- fill=1.00", Screen());
+        Assert.Contains("SaveText: text=\"Saved\"", Screen());
+        Cmd("wait 4.1");
+        Assert.DoesNotContain("SaveBar", Screen());
 
         Restart();
         s = StartGame();
