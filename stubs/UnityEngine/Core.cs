@@ -62,7 +62,7 @@ namespace UnityEngine
         public static Object[] FindObjectsOfType(Type type)
         {
             if (typeof(GameObject).IsAssignableFrom(type)) return Engine.SceneObjects().Where(g => g.activeInHierarchy).ToArray();
-            return Engine.All<Component>().Where(c => type.IsInstanceOfType(c) && (!(c is Behaviour b) || b.enabled)).ToArray();
+            return Engine.All<Component>().Where(type.IsInstanceOfType).ToArray();
         }
     }
 
