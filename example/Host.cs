@@ -36,7 +36,11 @@ public static class Host
                 case "quit": return false;
                 case "load": Application.LoadLevel(a[1]); Engine.Frame(); break;
                 case "wait": Engine.Run(float.Parse(a[1], Inv)); break;
-                case "click": Click(Get(a[1]), a[2], a.Length > 3 ? string.Join(" ", a.Skip(3)) : null); Engine.Frame(); break;
+                case "click":
+                    int n = 1;   // an object's name may hold spaces: take the shortest run of words that names one
+                    while (n < a.Length - 2 && Find(string.Join(" ", a.Skip(1).Take(n))) == null) n++;
+                    Click(Get(string.Join(" ", a.Skip(1).Take(n))), a[n + 1], a.Length > n + 2 ? string.Join(" ", a.Skip(n + 2)) : null);
+                    Engine.Frame(); break;
                 case "press": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), a[1], true)); Engine.Frame(); break;
                 case "axis": Input.SetAxis(a[1], float.Parse(a[2], Inv)); UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.SetAxis(a[1], float.Parse(a[2], Inv)); break;
                 case "move": Get(a[1]).transform.position = new Vector3(F(a[2]), F(a[3]), F(a[4])); Engine.Frame(); break;
@@ -64,9 +68,13 @@ public static class Host
     /// <summary>An object by name or path, active ones first, then any in the scene.</summary>
     public static GameObject Get(string name)
     {
-        GameObject g = GameObject.Find(name) ?? Engine.SceneObjectsWithInactive().FirstOrDefault(o => o.name == name || ("/" + Path(o)).EndsWith("/" + name.Trim('/')));
+        GameObject g = Find(name);
         if (g == null) throw new ArgumentException("no object " + name);
         return g;
+    }
+    static GameObject Find(string name)
+    {
+        return GameObject.Find(name) ?? Engine.SceneObjectsWithInactive().FirstOrDefault(o => o.name == name || ("/" + Path(o)).EndsWith("/" + name.Trim('/')));
     }
 
     public static string Path(GameObject g) { return g.transform.parent == null ? g.name : Path(g.transform.parent.gameObject) + "/" + g.name; }
