@@ -15,13 +15,11 @@ namespace UnityEngine
         public float speed { get; set; } = 1f;
 
         public void SetTrigger(string name) { bools[name] = true; }
-        public void ResetTrigger(string name) { bools[name] = false; }
         public void SetBool(string name, bool value) { bools[name] = value; }
         public bool GetBool(string name) { return bools.TryGetValue(name, out bool v) && v; }
         public void SetFloat(string name, float value) { floats[name] = value; }
         public float GetFloat(string name) { return floats.TryGetValue(name, out float v) ? v : 0f; }
         public void SetInteger(string name, int value) { ints[name] = value; }
-        public int GetInteger(string name) { return ints.TryGetValue(name, out int v) ? v : 0; }
         public void Play(string stateName) { }
     }
 
@@ -31,7 +29,6 @@ namespace UnityEngine
 
         public AnimationClip clip { get; set; }
         public bool isPlaying { get { return playing != null; } }
-        public bool IsPlaying(string name) { return playing == name; }
 
         public bool Play() { return clip != null && Play(clip.name); }
         public bool Play(string animation) { playing = animation; return true; }

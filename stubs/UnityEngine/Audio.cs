@@ -30,6 +30,5 @@ namespace UnityEngine
         public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
         public void PlayOneShot(AudioClip clip, float volumeScale) { Play(); }
         public void Stop() { isPlaying = false; }
-        public void Pause() { isPlaying = false; }
     }
 }

@@ -35,17 +35,13 @@ namespace UnityEngine
         public static bool isDebugBuild { get { return true; } }
         public static void Log(object message) { Console.WriteLine(message); }
         public static void Log(object message, Object context) { Log(message); }
-        public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
         public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogException(Exception exception) { Engine.LogException(exception); }
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
     }
 
     public static class Random
@@ -138,38 +134,28 @@ namespace UnityEngine
     /// <summary>Input fed by the host: keys down for one frame, axes, touches.</summary>
     public static class Input
     {
-        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>(), held = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> down = new HashSet<KeyCode>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
         static readonly List<Touch> pending = new List<Touch>();
         static Touch[] current = new Touch[0];
 
-        public static void PressKey(KeyCode key) { down.Add(key); held.Add(key); }
+        public static void PressKey(KeyCode key) { down.Add(key); }
         public static void SetAxis(string name, float value) { axes[name] = value; }
         public static void AddTouch(Touch touch) { pending.Add(touch); }
         internal static void EndFrame()
         {
-            up.Clear();
-            foreach (KeyCode k in down) { held.Remove(k); up.Add(k); }
             down.Clear();
             current = pending.Take(1).ToArray();
             if (pending.Count > 0) pending.RemoveAt(0);
         }
-        internal static void Reset() { down.Clear(); held.Clear(); up.Clear(); axes.Clear(); pending.Clear(); current = new Touch[0]; }
+        internal static void Reset() { down.Clear(); axes.Clear(); pending.Clear(); current = new Touch[0]; }
 
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
-        public static bool GetKey(KeyCode key) { return held.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
         public static bool GetKeyDown(string name) { return Enum.TryParse(name, true, out KeyCode k) && GetKeyDown(k); }
         public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0; }
-        public static float GetAxisRaw(string name) { return GetAxis(name); }
-        public static bool GetButton(string name) { return GetAxis(name) != 0; }
-        public static bool GetButtonDown(string name) { return GetAxis(name) != 0; }
-        public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-        public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
         public static Vector3 mousePosition { get; set; }
         public static Touch[] touches { get { return current; } }
         public static int touchCount { get { return current.Length; } }
-        public static Touch GetTouch(int index) { return current[index]; }
         public static bool anyKeyDown { get { return down.Count > 0; } }
     }
 
@@ -212,7 +198,6 @@ namespace UnityEngine
         public static string loadedLevelName { get { return Engine.sceneName; } }
         public static int loadedLevel { get { return Engine.sceneIndex; } }
         public static void OpenURL(string url) { Console.WriteLine("OpenURL " + url); }
-        public static void Quit() { Console.WriteLine("Application.Quit"); }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
         public static bool isEditor { get { return false; } }
         public static bool isMobilePlatform { get { return false; } }
