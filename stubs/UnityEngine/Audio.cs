@@ -16,8 +16,6 @@ namespace UnityEngine
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
-        public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         /// <summary>True from Play or PlayOneShot until Stop or Pause (clips are not timed).</summary>
         public bool isPlaying { get; private set; }

@@ -10,7 +10,6 @@ namespace UnityEngine
 {
     public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
     public enum Space { World, Self }
-    public enum HideFlags { None = 0, HideAndDontSave = 61 }
 
     public class Object
     {
@@ -18,7 +17,6 @@ namespace UnityEngine
         internal bool keepOnLoad;
         string _name = "";
         public virtual string name { get { return _name; } set { _name = value; } }
-        public HideFlags hideFlags { get; set; }
         internal virtual bool Alive { get { return !destroyed; } }
 
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
@@ -65,10 +63,6 @@ namespace UnityEngine
         }
     }
 
-    public class ScriptableObject : Object
-    {
-    }
-
     public class TextAsset : Object
     {
         public TextAsset() { }
@@ -104,8 +98,6 @@ namespace UnityEngine
         public Transform transform { get { return _transform; } }
         public bool activeSelf { get { return _active; } }
         public bool activeInHierarchy { get { return _active && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-        public bool isStatic { get; set; }
-        public SceneManagement.Scene scene { get { return SceneManagement.SceneManager.GetActiveScene(); } }
 
         public void SetActive(bool value)
         {
@@ -258,7 +250,6 @@ namespace UnityEngine
     {
         internal bool awoken, started, isOn;
         internal readonly List<Coroutine> coroutines = new List<Coroutine>();
-        public bool useGUILayout { get; set; }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
@@ -281,7 +272,6 @@ namespace UnityEngine
         public Vector3 localPosition { get; set; }
         public Quaternion localRotation { get; set; } = Quaternion.identity;
         public Vector3 localScale { get; set; } = Vector3.one;
-        public bool hasChanged { get; set; }
 
         internal void CopyFrom(Transform old)
         {
@@ -394,14 +384,12 @@ namespace UnityEngine
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>(StringComparer.OrdinalIgnoreCase);
         internal static string pendingScene;
         internal static string sceneName = "";
-        internal static int sceneIndex;
         static float fixedAccumulator;
 
         internal class Invocation { public MonoBehaviour owner; public string method; public float at, repeat; }
 
         /// <summary>Exceptions thrown by the game's messages and coroutines (logged, as Unity does).</summary>
         public static readonly List<string> Errors = new List<string>();
-        public static IEnumerable<string> SceneNames { get { return scenes.Keys; } }
 
         public static void RegisterScene(string name, Action build) { scenes[name] = build; }
         public static void RegisterResource(string path, Object asset)
@@ -444,8 +432,6 @@ namespace UnityEngine
             foreach (GameObject g in objects.ToArray()) if (!g.isPrefab && !g.keepOnLoad && g.transform.parent == null) g.DestroyNow();
             invokes.RemoveAll(i => !i.owner.Alive);
             sceneName = scenes.Keys.First(k => k.Equals(name, StringComparison.OrdinalIgnoreCase));
-            sceneIndex = scenes.Keys.ToList().IndexOf(sceneName);
-            Time.levelStart = Time.time;
             building = true;
             try { build(); } finally { building = false; }
             foreach (GameObject g in objects.ToArray()) if (!g.isPrefab && g.transform.parent == null) Sync(g);

@@ -20,7 +20,6 @@ namespace UnityEngine
             set { _materials = value == null ? new Material[0] : (Material[])value.Clone(); }
         }
         public Material material { get { return sharedMaterial; } set { sharedMaterial = value; } }
-        public Material[] materials { get { return sharedMaterials; } set { sharedMaterials = value; } }
     }
 
     public class MeshRenderer : Renderer { }
@@ -32,7 +31,6 @@ namespace UnityEngine
     public class MeshFilter : Component
     {
         public Mesh mesh { get; set; }
-        public Mesh sharedMesh { get { return mesh; } set { mesh = value; } }
     }
 
     public class Material : Object
@@ -54,7 +52,6 @@ namespace UnityEngine
         public Shader shader { get; set; }
         public int renderQueue { get; set; } = 2000;
         public Color color { get { return colors.TryGetValue("_Color", out Color c) ? c : new Color(1, 1, 1, 1); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
 
         public void SetFloat(string name, float value) { floats[name] = value; }
         public float GetFloat(string name) { return floats.TryGetValue(name, out float v) ? v : 0f; }

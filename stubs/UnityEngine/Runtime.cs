@@ -13,26 +13,21 @@ namespace UnityEngine
         public const float step = 0.02f;
         static float _timeScale = 1;
         internal static bool inFixed;
-        internal static float levelStart;
         public static float time { get; private set; }
         public static float unscaledTime { get; private set; }
         public static float realtimeSinceStartup { get { return unscaledTime; } }
-        public static float timeSinceLevelLoad { get { return time - levelStart; } }
         public static int frameCount { get; private set; }
         public static float deltaTime { get { return inFixed ? fixedDeltaTime : step * _timeScale; } }
         public static float unscaledDeltaTime { get { return step; } }
         public static float fixedDeltaTime { get; set; } = step;
-        public static float fixedTime { get { return time; } }
-        public static float smoothDeltaTime { get { return deltaTime; } }
         public static float timeScale { get { return _timeScale; } set { _timeScale = Mathf.Max(0, value); } }
 
         internal static void BeginFrame() { frameCount++; unscaledTime += step; time += step * _timeScale; }
-        internal static void Reset() { time = unscaledTime = levelStart = 0; frameCount = 0; _timeScale = 1; fixedDeltaTime = step; inFixed = false; }
+        internal static void Reset() { time = unscaledTime = 0; frameCount = 0; _timeScale = 1; fixedDeltaTime = step; inFixed = false; }
     }
 
     public static class Debug
     {
-        public static bool isDebugBuild { get { return true; } }
         public static void Log(object message) { Console.WriteLine(message); }
         public static void Log(object message, Object context) { Log(message); }
         public static void LogWarning(object message) { Console.WriteLine("Warning: " + message); }
@@ -53,9 +48,6 @@ namespace UnityEngine
         public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
         [Obsolete] public static float RandomRange(float min, float max) { return Range(min, max); }
         [Obsolete] public static int RandomRange(int min, int max) { return Range(min, max); }
-        public static Vector3 insideUnitSphere { get { Vector3 v; do v = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1); return v; } }
-        public static Vector2 insideUnitCircle { get { Vector2 v; do v = new Vector2(Range(-1f, 1f), Range(-1f, 1f)); while (v.sqrMagnitude > 1); return v; } }
-        public static Quaternion rotation { get { return Quaternion.Euler(Range(0f, 360f), Range(0f, 360f), Range(0f, 360f)); } }
     }
 
     public static class Resources
@@ -124,11 +116,8 @@ namespace UnityEngine
     public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
     }
 
     /// <summary>Input fed by the host: keys down for one frame, axes, touches.</summary>
@@ -153,10 +142,7 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyDown(string name) { return Enum.TryParse(name, true, out KeyCode k) && GetKeyDown(k); }
         public static float GetAxis(string name) { return axes.TryGetValue(name, out float v) ? v : 0; }
-        public static Vector3 mousePosition { get; set; }
         public static Touch[] touches { get { return current; } }
-        public static int touchCount { get { return current.Length; } }
-        public static bool anyKeyDown { get { return down.Count > 0; } }
     }
 
     public enum KeyCode
@@ -172,11 +158,9 @@ namespace UnityEngine
     {
         public static int width { get; set; } = 1280;
         public static int height { get; set; } = 720;
-        public static float dpi { get { return 96; } }
     }
 
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
-    public enum RuntimePlatform { WindowsEditor = 7, Android = 11, IPhonePlayer = 8, LinuxPlayer = 13 }
 
     public static class Application
     {
@@ -194,23 +178,14 @@ namespace UnityEngine
             }
         }
         public static void LoadLevel(string name) { Engine.pendingScene = name; }
-        public static void LoadLevel(int index) { LoadLevel(Engine.SceneNames.ElementAt(index)); }
         public static string loadedLevelName { get { return Engine.sceneName; } }
-        public static int loadedLevel { get { return Engine.sceneIndex; } }
         public static void OpenURL(string url) { Console.WriteLine("OpenURL " + url); }
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-        public static bool isEditor { get { return false; } }
-        public static bool isMobilePlatform { get { return false; } }
         public static int targetFrameRate { get; set; } = -1;
-        public static string persistentDataPath { get { return AppContext.BaseDirectory; } }
-        public static string dataPath { get { return AppContext.BaseDirectory; } }
-        public static string version { get { return "1.0"; } }
     }
 
     public class YieldInstruction { }
     public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds(float seconds) { this.seconds = seconds; } }
     public sealed class WaitForEndOfFrame : YieldInstruction { }
-    public sealed class WaitForFixedUpdate : YieldInstruction { }
     public abstract class CustomYieldInstruction : IEnumerator
     {
         public abstract bool keepWaiting { get; }
@@ -228,12 +203,7 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
     [AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
     [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class HeaderAttribute : Attribute { public HeaderAttribute(string header) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-    [AttributeUsage(AttributeTargets.Field, AllowMultiple = true)] public class SpaceAttribute : Attribute { public SpaceAttribute() { } public SpaceAttribute(float height) { } }
-    [AttributeUsage(AttributeTargets.Field)] public class TextAreaAttribute : Attribute { public TextAreaAttribute() { } public TextAreaAttribute(int min, int max) { } }
     [AttributeUsage(AttributeTargets.Class)] public class ExecuteInEditMode : Attribute { }
-    [AttributeUsage(AttributeTargets.Class)] public class DisallowMultipleComponent : Attribute { }
     [AttributeUsage(AttributeTargets.Class)] public class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
     [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public class RequireComponent : Attribute
@@ -247,15 +217,8 @@ namespace UnityEngine
 
 namespace UnityEngine.SceneManagement
 {
-    public struct Scene
+    // The scripts name this namespace and use none of its members.
+    internal static class Placeholder
     {
-        public string name { get { return Engine.sceneName; } }
-        public int buildIndex { get { return Engine.sceneIndex; } }
-    }
-    public static class SceneManager
-    {
-        public static void LoadScene(string sceneName) { Application.LoadLevel(sceneName); }
-        public static void LoadScene(int sceneBuildIndex) { Application.LoadLevel(sceneBuildIndex); }
-        public static Scene GetActiveScene() { return new Scene(); }
     }
 }

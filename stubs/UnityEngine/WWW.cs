@@ -41,7 +41,6 @@ namespace UnityEngine
         }
 
         public string url { get; private set; }
-        public bool isDone { get { return done; } }
         public string error { get { return done ? _error : null; } }
         public byte[] bytes { get { return done ? _bytes : new byte[0]; } }
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
