@@ -18,7 +18,9 @@ public partial class GameScene
         chest.own = true;
         GameObject fire = Obj("CampfireSpot", new Vector3(56, 0.5f, -20), world);
         Box(fire, new Vector3(3, 1, 3), true);
-        fire.AddComponent<CookingSpot>().gc = gc;
+        fire.AddComponent<CookingSpot>();
+        // The Campfire building the Creator places cooks too.
+        Engine.Prefab(() => Box(prefabs[ItemType.Campfire], new Vector3(4, 2, 4), true).gameObject.AddComponent<CookingSpot>());
 
         // Drag slots: an item with InventoryDragHandler moves between them.
         Transform slots = Panel("Slots", inventory).transform;
@@ -45,13 +47,4 @@ public partial class GameScene
             loot.whatToLoot[i] = new CraftingIngredient { type = contents[i].type, count = contents[i].count };
         return loot;
     }
-}
-
-/// <summary>Stands in for the campfire's trigger in the scene: next to it the player can cook and sees the cook button.</summary>
-public class CookingSpot : MonoBehaviour
-{
-    public GameController gc;
-    void OnTriggerEnter(Collider other) { if (other.CompareTag("Player")) Set(true); }
-    void OnTriggerExit(Collider other) { if (other.CompareTag("Player")) Set(false); }
-    void Set(bool on) { gc.canCook = on; gc.CookButton.SetActive(on); }
 }

@@ -29,6 +29,6 @@ public class StationPoint : MonoBehaviour {
 	void Update () {
 
 		tr.localPosition = new Vector3(pltr.position.z*kx+cx, pltr.position.x*ky+cy, 0);
-		trs.localPosition = new Vector3(stnn.position.z*kx+cx, stnn.position.z*ky+cy, 0);
+		trs.localPosition = new Vector3(stnn.position.z*kx+cx, stnn.position.x*ky+cy, 0);
 	}
 }

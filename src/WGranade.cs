@@ -48,7 +48,7 @@ public class WGranade : MonoBehaviour
                 {
                     int health = (int)((5 - distance) * energy);
 
-                    animal.GetComponent<Player>().health -= health;
+                    animal.GetComponent<AnimalBotController>().GetHit(health);
                 }
             }
 

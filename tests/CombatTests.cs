@@ -54,8 +54,12 @@ public class CombatTests : GameTest
         s.pd.energyCurrent = 100;
         Fire();
         Assert.True(s.wc.meleeTrigger.enabled);
-        Cmd("click FirstPersonCharacter/Arm MeleeTriggerOff");
+        Cmd("wait 0.6");
         Assert.False(s.wc.meleeTrigger.enabled);
+        var rock = Find<TreeController>("Rock");
+        int health = rock.treeHealth;
+        Cmd("move FPSController 34 1 28.5");
+        Assert.Equal(health, rock.treeHealth);
 
         Cmd("move FPSController 46 1 28.5");
         Swing();
@@ -160,11 +164,12 @@ public class CombatTests : GameTest
     }
 
     [Fact]
-    public void GrenadeHitsTheTankAndExplodesAfterItsDelayHurtingThePlayerNearIt()
+    public void GrenadeHitsTheTankAndExplodesAfterItsDelayHurtingThePlayerAndTheAnimalNearIt()
     {
         s = StartGame();
         var me = s.player.GetComponent<Player>();
         Cmd("move FPSController 63 1 93");
+        Cmd("move Goat 61 1 92");
         Cmd("click Grenadier Fire");
         var grenade = Find<WGranade>("Grenade(Clone)");
         Assert.Equal("PlayerBullet", grenade.tag);
@@ -175,6 +180,7 @@ public class CombatTests : GameTest
         Cmd("wait 0.8");
         Assert.False(grenade);
         Assert.InRange(me.health, 9970, 9990);
+        Assert.InRange(Find<AnimalBotController>("Goat").healthCurrent, 60, 70);
         Assert.True(Get("Explosion(Clone)"));
         Assert.True(Get("ExplosionSound(Clone)"));
         NoErrors();

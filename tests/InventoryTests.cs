@@ -108,6 +108,20 @@ public class InventoryTests : GameTest
         Assert.Equal(new[] { ItemType.Knife }, InventoryEquipped.Instance.itemsDictionary.Keys);
         Assert.False(s.gc.inventorypanel.activeSelf);
         Assert.Equal(1, Time.timeScale);
+
+        // A crafted club is equipped in hand and hits the rock.
+        foreach (ItemType t in new[] { ItemType.Wood, ItemType.Stone, ItemType.Stone }) s.gc.LootTheItem(t);
+        Cmd("click BtnInventory onClick");
+        Cmd("click TabMain onClick");
+        Cmd("click Stone AxeRecipeItem(Clone) ItemClick");
+        Cmd("click RecipeDetails/BtnCraft onClick");
+        Cmd("click Backpack/Stone AxeInventoryItem(Clone) ItemClick");
+        Assert.Equal(ItemType.Club, s.wc.weapons[s.wc.currentWeaponId].itemType);
+        Assert.False(s.gc.inventorypanel.activeSelf);
+        Cmd("move FPSController 34 1 28.5");
+        Cmd("click BtnFire Press");
+        Cmd("click BtnFire Release");
+        Assert.Equal(2, GameObject.Find("Rock").GetComponent<TreeController>().treeHealth);
         NoErrors();
     }
 
@@ -177,6 +191,23 @@ public class InventoryTests : GameTest
         Assert.True(s.gc.sndFry.isPlaying);
         Assert.False(s.gc.inventorypanel.activeSelf);
         Assert.Contains("You picked up a Fried Meat", Screen());
+
+        // A campfire the player places with the Creator cooks too, only while the player is at it.
+        s.gc.LootTheItem(ItemType.Campfire);
+        s.gc.LootTheItem(ItemType.Meat);
+        Cmd("move FPSController 0 1 10");
+        Assert.False(s.gc.CookButton.activeSelf);
+        Cmd("click BtnInventory onClick");
+        Cmd("click Backpack/CampfireInventoryItem(Clone) ItemClick");
+        Cmd("click BtnCreator onClick");
+        Cmd("move FPSController 0 1 13");
+        Assert.True(s.gc.CookButton.activeSelf);
+        Cmd("click BtnCook onClick");
+        Assert.Equal(2, Count(ItemType.FriedMeat));
+        Cmd("move FPSController 0 1 20");
+        Assert.False(s.gc.CookButton.activeSelf);
+        Cmd("click GameController Cook");
+        Assert.Equal(2, Count(ItemType.FriedMeat));
         NoErrors();
     }
 }

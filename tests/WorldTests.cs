@@ -181,7 +181,7 @@ public class WorldTests : GameTest
         Near(new Vector3(20 * kx + cx, 10 * ky + cy, 0), Get("PlayerMarker").transform.localPosition);
         Cmd("move station 30 0 -10");
         Near(new Vector3(-10 * kx + cx, 30 * ky + cy, 0), Get("StationMarker").transform.localPosition);
-        Near(new Vector3(-10 * kx + cx, -10 * ky + cy, 0), Get("StationMarker2").transform.localPosition);
+        Near(new Vector3(-10 * kx + cx, 30 * ky + cy, 0), Get("StationMarker2").transform.localPosition);
 
         // Opening the map again places the markers in OnEnable.
         Get("Map").SetActive(false);
