@@ -1,4 +1,4 @@
-// The crafting parts of the game scene: craft areas, the recipe tabs, the building recipe details, the recipe
+// The crafting parts of the game scene: craft areas, the recipe tabs, the recipe details' saved recipe, the recipe
 // data loader, and the shop with its resources and weapon magazines.
 using System.Linq;
 using UnityEngine;
@@ -31,12 +31,8 @@ public partial class GameScene
             return b.GetComponent<Image>();
         }).ToArray();
 
-        // The building recipe details beside the recipe details: icon, name, ingredient rows and its craft button.
-        RecipeDetailsBuildings buildings = Panel("RecipeDetailsBuildings", inventory).AddComponent<RecipeDetailsBuildings>();
-        buildings.icon = Img("Icon", buildings.transform);
-        buildings.Recname = Label("Name", buildings.transform);
-        IngredientRows(buildings.transform);
-        buildings.ButtonCraft = Btn("BtnCraftBuilding", buildings.transform, buildings.Craft);
+        // The recipe details hold the first recipe as the scene was saved, so their rows are counted while the inventory is open at the start.
+        inventory.Find("RecipeDetails").GetComponent<RecipeDetails>().recipe = items.recipes[0];
 
         // The recipe data loader: reads Resources/Data/CraftData over its first frames.
         Obj("DataLoader").AddComponent<DataLoader>();

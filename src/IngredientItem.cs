@@ -42,7 +42,7 @@ public class IngredientItem : MonoBehaviour {
         {
             if (_text == null)
             {
-                _text = GetComponentInChildren<Text>();
+                _text = GetComponentInChildren<Text>(true);
             }
             return _text;
         }

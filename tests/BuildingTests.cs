@@ -99,6 +99,8 @@ public class BuildingTests : GameTest
     public void ModuleKeysPutTheChosenDoorOnTheSourceDoorAndBuildKeepsIt()
     {
         GameScene s = StartGame();
+        Cmd("click BtnInventory onClick");
+        Cmd("click BtnCloseInventory onClick");
         OpenBuildingMode();
         Cmd("click RecipeU_Corridor_I onClick");
         Assert.Equal(ItemType.U_Corridor_I, s.baseConstructor.recipeDetailsBuildings.recipe.result);
@@ -119,6 +121,11 @@ public class BuildingTests : GameTest
         MyDoors second = built.Single(d => d != module);
         Near(source, second.Doors[0].transform.position);
         Assert.Equal(2, s.gc.buildsaver.builds.Count(b => b.it == ItemType.U_Corridor_I));
+
+        // The inventory's recipes still show afterwards.
+        Cmd("click BtnExitBuildingMode onClick");
+        Cmd("click BtnInventory onClick");
+        Assert.Contains("RecipeDetails/Name: text=\"Machete\"", Screen());
         NoErrors();
     }
 

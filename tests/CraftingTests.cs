@@ -80,7 +80,6 @@ public class CraftingTests : GameTest
         Assert.Contains("RecipeDetails/Name: text=\"Axe\"", screen);
         Assert.Contains("RecipeDetails/Ingredient0/Text: text=\"Iron 1/2\"", screen);
         Assert.Contains("RecipeDetails/Ingredient1/Text: text=\"Wood 0/2\"", screen);
-        Assert.Contains("RecipeDetailsBuildings/Name: text=\"Axe\"", screen);
         Assert.Equal(Color.red, Row("RecipeDetails", 0));
         Assert.False(Get("RecipeDetails/Ingredient2").activeSelf);
 
@@ -105,26 +104,28 @@ public class CraftingTests : GameTest
     public void BuildingDetailsCraftOnlyWhenEveryRowIsEnoughAndConsumeTheIngredients()
     {
         GameScene s = StartGame();
-        Loot(s, ItemType.Wood, 3);
-        OpenTab("Buildings");
-        Button craft = Get("BtnCraftBuilding").GetComponent<Button>();
-        Assert.Contains("RecipeDetailsBuildings/Ingredient0/Text: text=\"Wood 3/4\"", Screen());
-        Assert.False(craft.interactable);
-        Cmd("click RecipeDetailsBuildings Craft");
-        Assert.Equal(3, Have(ItemType.Wood));
-
-        Loot(s, ItemType.Wood, 2);
-        Cmd("click BBoxRecipeItem(Clone) ItemClick");
+        Loot(s, ItemType.Iron, 4);
+        Cmd("move FPSController 60 -25 4.2");
+        Cmd("click BtnEnterStation onClick");
+        Cmd("click BtnBuildingMode onClick");
+        Cmd("click RecipeU_SmallRoom onClick");
+        Button craft = Get("BtnCraftModule").GetComponent<Button>();
+        Assert.Contains("RecipeDetailsBuildings/Ingredient0/Text: text=\"Iron 4/4\"", Screen());
         Assert.Equal(Color.green, Row("RecipeDetailsBuildings", 0));
         Assert.Equal(Color.red, Row("RecipeDetailsBuildings", 1));
         Assert.False(craft.interactable);
+        Cmd("click RecipeDetailsBuildings Craft");
+        Assert.Equal(4, Have(ItemType.Iron));
 
-        Cmd("click BWallRecipeItem(Clone) ItemClick");
+        Cmd("click RecipeU_Corridor_I onClick");
         Assert.True(craft.interactable);
-        Cmd("click BtnCraftBuilding onClick");
-        Assert.Equal(1, Have(ItemType.Wood));
-        Assert.Equal(0, Have(ItemType.BWall));
-        Assert.Contains("RecipeDetailsBuildings/Ingredient0/Text: text=\"Wood 1/4\"", Screen());
+        Assert.False(Get("RecipeDetailsBuildings/Ingredient1").activeSelf);
+        Cmd("click BtnCraftModule onClick");
+        Cmd("click BtnCraftModule onClick");
+        Assert.Equal(0, Have(ItemType.Iron));
+        Assert.Equal(0, Have(ItemType.U_Corridor_I));
+        Assert.Contains("RecipeDetailsBuildings/Ingredient0/Text: text=\"Iron 0/2\"", Screen());
+        Assert.Equal(Color.red, Row("RecipeDetailsBuildings", 0));
         Assert.False(craft.interactable);
         NoErrors();
     }
