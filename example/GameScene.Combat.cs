@@ -9,8 +9,12 @@ public partial class GameScene
     {
         Transform area = Obj("CombatArea").transform;
 
-        // The swing's animation event closes the melee trigger.
-        wc.arm.gameObject.AddComponent<AnimationEventsHelper>().weaponController = wc;
+        // The melee weapons' attack clip on the arm: its event at the end of the swing closes the melee trigger.
+        AnimationEventsHelper events = wc.arm.gameObject.AddComponent<AnimationEventsHelper>();
+        events.weaponController = wc;
+        Animator arm = wc.arm.gameObject.AddComponent<Animator>();
+        foreach (Weapon w in wc.weapons) if (w.weaponType == WeaponType.Melee) w.animator = arm;
+        wc.arm.gameObject.AddComponent<AnimationEventAt>().Set(events, "MeleeTriggerOff", 0.5f, "Attack");
         Weapon bow = wc.weapons[5];
         bow.arrowPlace.localPosition = new Vector3(0, 0, 1);
         bow.bulletsInMag = 1;
@@ -113,7 +117,9 @@ public partial class GameScene
         tank.tag = "tank";
         tank.GetComponent<Rigidbody>().isKinematic = true;
         Box(tank, new Vector3(3, 2, 4));
-        Obj("WP1", new Vector3(70, 1.6f, 120), area).tag = "WP";
+        GameObject wp = Obj("WP1", new Vector3(70, 1.6f, 120), area);
+        wp.tag = "WP";
+        Box(wp, new Vector3(4, 4, 4), true);
         GameObject heli = Obj("TargetHelicopter", new Vector3(70, 1.6f, 94), area, typeof(Rigidbody));
         heli.tag = "Helic";
         heli.GetComponent<Rigidbody>().isKinematic = true;

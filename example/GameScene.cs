@@ -144,6 +144,9 @@ public partial class GameScene
         W(ItemType.Dynamite, WeaponType.Grenade, 100, 1);
         W(ItemType.Machete, WeaponType.Melee, 25);
         W(ItemType.Sword, WeaponType.Melee, 35);
+        W(ItemType.PickAxe, WeaponType.Melee, 25);
+        W(ItemType.Club, WeaponType.Melee, 20);
+        W(ItemType.Spear, WeaponType.Melee, 30);
         wc.weapons = weapons.ToArray();
         pd.healthMax = pd.energyMax = pd.fulnessMax = pd.oxygenMax = pd.waterMax = 100;
     }
@@ -330,8 +333,6 @@ public partial class GameScene
         foreach (Weapon w in wc.weapons)
             Item(w.itemType, ItemClass.Weapon, ItemUsingType.Equip, w.itemType == ItemType.Pistol ? ItemType.PostolBullet
                 : w.itemType == ItemType.Rifle ? ItemType.RifleBullet : w.itemType == ItemType.Bow ? ItemType.Arrow : ItemType.Fists);
-        foreach (ItemType t in new[] { ItemType.PickAxe, ItemType.Club, ItemType.Spear })
-            Item(t, ItemClass.Weapon, ItemUsingType.Equip);
         void Food(ItemType t, int health, int energy, int fulness, int oxygen, int water)
         {
             var f = (FoodStats)Item(t, ItemClass.Food, ItemUsingType.Eat);
@@ -420,14 +421,24 @@ public partial class GameScene
     }
 }
 
-/// <summary>Stands in for an animation's event: calls the method on the target when the clip would reach it.</summary>
+/// <summary>Stands in for an animation's event: calls the method on the target when the clip would reach it.
+/// With a trigger, the clip plays each time the object's Animator trigger is set (its event ends the latest play).</summary>
 public class AnimationEventAt : MonoBehaviour
 {
     public MonoBehaviour target;
     public string method;
     public float time;
-    public void Set(MonoBehaviour target, string method, float time) { this.target = target; this.method = method; this.time = time; }
-    void Start() { Invoke("Fire", time); }
+    public string trigger;
+    public void Set(MonoBehaviour target, string method, float time, string trigger = "") { this.target = target; this.method = method; this.time = time; this.trigger = trigger; }
+    void Start() { if (trigger == "") Invoke("Fire", time); }
+    float left;
+    void Update()
+    {
+        if (trigger == "") return;
+        Animator animator = GetComponent<Animator>();
+        if (animator.GetBool(trigger)) { animator.SetBool(trigger, false); left = time; }
+        else if (left > 0 && (left -= Time.deltaTime) <= 0) Fire();
+    }
     void Fire() { target.SendMessage(method); }
 }
 

@@ -55,10 +55,11 @@ public static class Host
                 default: Console.WriteLine("unknown command: " + a[0]); break;
             }
         }
-        catch (Exception ex) when (!(ex is TargetInvocationException))
+        catch (Exception ex)
         {
+            if (ex is TargetInvocationException t) Engine.LogException(ex = t.InnerException);   // a clicked method threw: logged as Unity logs it
+            else Console.WriteLine("error: " + ex.Message);
             LastError = ex.Message;
-            Console.WriteLine("error: " + ex.Message);
         }
         return true;
     }

@@ -253,6 +253,14 @@ public class CreaturesTests : GameTest
         Assert.True(Vector3.Distance(heli.transform.position, target.transform.position) < far - 2);
         int picks = heli.WP.Select(w => { Cmd("move Helicopter " + At(w.transform.position)); return heli.currWP; }).Distinct().Count();
         Assert.True(picks > 1);
+        GameObject combatWp = Get("CombatArea/WP1");   // each arrival there picks again: not always itself
+        Assert.Contains(Enumerable.Range(0, 3).Select(i =>
+        {
+            Cmd("move Helicopter 0 50 0");
+            heli.currWP = combatWp;
+            Cmd("move Helicopter " + At(combatWp.transform.position));
+            return heli.currWP;
+        }).ToArray(), w => w != combatWp);
         float rotor = Get("Rotor").transform.eulerAngles.y;
         Cmd("wait 0.1");
         Assert.NotEqual(rotor, Get("Rotor").transform.eulerAngles.y);

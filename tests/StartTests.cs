@@ -96,6 +96,16 @@ public class StartTests : GameTest
     }
 
     [Fact]
+    public void AnExceptionInAClickedMethodIsLoggedAndTheProgramGoesOn()
+    {
+        StartGame();
+        Assert.True(Host.Execute("click GameController Equip Map"));
+        Assert.NotNull(Host.LastError);
+        Assert.StartsWith("KeyNotFoundException: ", Assert.Single(Engine.Errors));
+        Cmd("wait 0.1");
+    }
+
+    [Fact]
     public void SavedGameComesBackAfterRestart()
     {
         GameScene s = StartGame();

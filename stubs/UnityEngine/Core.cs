@@ -513,7 +513,7 @@ namespace UnityEngine
             return true;
         }
 
-        internal static void LogException(Exception ex)
+        public static void LogException(Exception ex)
         {
             string line = ex.GetType().Name + ": " + ex.Message + " " + ex.StackTrace?.Split('\n').FirstOrDefault()?.Trim();
             Errors.Add(line);
