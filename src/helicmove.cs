@@ -33,7 +33,8 @@ public class helicmove : MonoBehaviour
     void OnTriggerEnter(Collider other)
     {
         if (other.tag == "WP")
-            currWP = this.WP[Random.Range(0, this.WP.Length)];
+            do currWP = this.WP[Random.Range(0, this.WP.Length)];
+            while (currWP == other.gameObject && this.WP.Length > 1);
     }
 
 }

@@ -251,16 +251,15 @@ public class CreaturesTests : GameTest
         float far = Vector3.Distance(heli.transform.position, target.transform.position);
         Cmd("wait 2");
         Assert.True(Vector3.Distance(heli.transform.position, target.transform.position) < far - 2);
-        int picks = heli.WP.Select(w => { Cmd("move Helicopter " + At(w.transform.position)); return heli.currWP; }).Distinct().Count();
-        Assert.True(picks > 1);
-        GameObject combatWp = Get("CombatArea/WP1");   // each arrival there picks again: not always itself
-        Assert.Contains(Enumerable.Range(0, 3).Select(i =>
-        {
-            Cmd("move Helicopter 0 50 0");
-            heli.currWP = combatWp;
-            Cmd("move Helicopter " + At(combatWp.transform.position));
-            return heli.currWP;
-        }).ToArray(), w => w != combatWp);
+        Assert.Contains(Get("CombatArea/WP1"), heli.WP);
+        foreach (GameObject w in heli.WP)   // each arrival picks another waypoint than the one reached
+            for (int i = 0; i < 20; i++)
+            {
+                Cmd("move Helicopter 0 50 0");
+                heli.currWP = w;
+                Cmd("move Helicopter " + At(w.transform.position));
+                Assert.NotEqual(w, heli.currWP);
+            }
         float rotor = Get("Rotor").transform.eulerAngles.y;
         Cmd("wait 0.1");
         Assert.NotEqual(rotor, Get("Rotor").transform.eulerAngles.y);
