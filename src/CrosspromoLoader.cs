@@ -153,7 +153,8 @@ public class CrosspromoLoader : MonoSingleton<CrosspromoLoader>
                 {
                     // Uses the full texture with the pivot at the bottom-left corner; for example,
                     // a 128x128 icon gives Rect(0,0,128,128).
-                    Sprite spr = Sprite.Create(www.texture, new Rect(0.0f, 0.0f, www.texture.width, www.texture.height), new Vector2(0, 0));
+                    Texture2D tex = www.texture;
+                    Sprite spr = Sprite.Create(tex, new Rect(0.0f, 0.0f, tex.width, tex.height), new Vector2(0, 0));
                     if (spr != null)
                     {
                         spr.name = itm.id;
