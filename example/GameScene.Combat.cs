@@ -19,7 +19,7 @@ public partial class GameScene
         bow.arrowPlace.localPosition = new Vector3(0, 0, 1);
         bow.bulletsInMag = 1;
         bow.bulletsMag = 5;
-        if (Resources.Load("Prefabs/ArrowPrefab.prefab") == null) Engine.RegisterResource("Prefabs/ArrowPrefab.prefab", Engine.Prefab(() =>
+        if (Resources.Load("Prefabs/ArrowPrefab") == null) Engine.RegisterResource("Prefabs/ArrowPrefab", Engine.Prefab(() =>
         {
             GameObject root = Obj("ArrowPrefab");
             GameObject a = Obj("Arrow", root.transform, typeof(Rigidbody), typeof(ConstantForce));

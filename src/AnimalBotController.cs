@@ -89,6 +89,7 @@ public class AnimalBotController : MonoBehaviour
 		if (!withoutAnimations && tt < Time.time)
         {
         	tt = Time.time + 2;
+        	if (!isAnimation) _animator.SetInteger("State", (int)state);
         	if (state == BotState.Idle)
         	{
 	        	if (isAnimation) _animation.CrossFade("Swim");
@@ -136,12 +137,14 @@ public class AnimalBotController : MonoBehaviour
                     if (_uwtmr > 3)
                     {
                         if (SpawnAnimalBot.Bots.Contains(this.gameObject)) SpawnAnimalBot.Bots.Remove(this.gameObject);
+                        transform.parent.GetComponent<SpawnAnimalBot>().bots.Remove(this.gameObject);
                         Destroy(this.gameObject);
                     }
                     currentDistance = Vector3.Distance(GameController.Instance.pltr.position, attackingPlace.transform.position);
                     if (currentDistance > farDistance)
                     {
                         if (SpawnAnimalBot.Bots.Contains(this.gameObject)) SpawnAnimalBot.Bots.Remove(this.gameObject);
+                        transform.parent.GetComponent<SpawnAnimalBot>().bots.Remove(this.gameObject);
                         Destroy(this.gameObject);
                     }
                     

@@ -45,7 +45,7 @@ public class Arrow : MonoBehaviour{
         var camTransform = Camera.main.transform;
 
         RaycastHit[] hits = Physics.RaycastAll(camTransform.position, camTransform.forward, 500);
-        RaycastHit firstHit = hits.FirstOrDefault(h => h.rigidbody == null || !h.rigidbody.CompareTag("Player"));
+        RaycastHit firstHit = hits.OrderBy(h => h.distance).FirstOrDefault(h => h.rigidbody == null || !h.rigidbody.CompareTag("Player"));
 
         if (firstHit.collider != null)
         {

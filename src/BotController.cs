@@ -3,9 +3,9 @@
  * standing and attacking, and patrolling random ManPoint objects. GameController.Instance.status
  * chooses between chase and patrol every frame. State 1 lasts until a random roll sends the bot
  * back to chasing or the status drops. The bot's health lives in a sibling Player component that
- * is read every frame. When it falls below zero, Death awards score and XP, spawns a ragdoll and
- * removes the bot. aggroCount rises once when the bot starts chasing and falls whenever the bot is
- * removed.
+ * is read every frame. When it falls to zero or below, Death awards score and XP, spawns a ragdoll and
+ * removes the bot. aggroCount rises once when the bot starts chasing and falls when the chase
+ * status drops or the bot is removed while it chases.
  */
 using UnityEngine.AI;
 using UnityEngine;
@@ -108,8 +108,8 @@ public class BotController : MonoBehaviour
 			else
 			{
 				// When the chase status is lost, every bot patrols, even one in the middle of an
-				// attack. Clearing oneshot makes the next chase count it again.
-				if (oneshot) { oneshot = false; }
+				// attack. Clearing oneshot gives its count back and makes the next chase count it again.
+				if (oneshot) { oneshot = false; GameController.Instance.aggroCount--; }
 				state = 2;
 			}
 			if (state == 0)
@@ -117,7 +117,7 @@ public class BotController : MonoBehaviour
 				// Integer Random.Range excludes the upper bound, so the chase speed is 5 or 6.
 				agent.speed = Random.Range(5, 7);
 				weaponsMesh[weaponIndex].SetActive(true);
-				if (!agent.isActiveAndEnabled)
+				if (agent.isActiveAndEnabled)
 				{
 					agent.Resume();
 				}
@@ -214,6 +214,7 @@ public class BotController : MonoBehaviour
 			{
 				// Patrol speed is 2 or 3.
 				agent.speed = Random.Range(2, 4);
+				agent.Resume();
 				animator.SetFloat("Speed_f", 0.2f);
 				// Every 1000 frames a new patrol point is forced, even if the current one was not
 				// reached.
@@ -235,17 +236,16 @@ public class BotController : MonoBehaviour
 			{
 				if (Vector3.Distance(player.position, transform.position) > 40.0f)
 				{
-					GameController.Instance.aggroCount -= 1;
+					if (oneshot) GameController.Instance.aggroCount -= 1;
 					Destroy(gameObject);
 				}
 			}
 
 			
 		}
-		// Runs even when isActive is false. The test is strictly below zero, so health of exactly
-		// 0 does not call Death.
+		// Runs even when isActive is false. Health of 0 or below calls Death.
 		currenthealth = this.GetComponent<Player>().health;
-		if (currenthealth < 0) { Death(); }
+		if (currenthealth <= 0) { Death(); }
 	}
 
 	public void Resume()
@@ -260,7 +260,7 @@ public class BotController : MonoBehaviour
 			Instantiate(sndDeath, transform.position, Quaternion.Euler(Vector3.zero));
 			Debug.LogError("ddddddddiiiiiiiiiiiiiiiieeee");
 		}
-		GameController.Instance.aggroCount--;
+		if (oneshot) GameController.Instance.aggroCount--;
 		GameController.Instance.playerData.barHPobj.gameObject.SetActive(false);
 		GameController.Instance.scores += 10;
 		GameController.Instance.PlayerXPAdd(10);

@@ -3,9 +3,9 @@
  * GameController status is above 0, the car chases res_Car with siren and flashing lights. Within
  * 30 units it races toward the target, slows between 10 and 15 units, and stops under 10 to spawn
  * one officer prefab. The Player component on the car supplies the health that triggers the
- * explosion and score award. aggroCount rises once per chase and falls when the officer spawns,
- * when the chase ends, or when a counted car is destroyed; every destroyed car also lowers
- * spawnbot.countbot.
+ * explosion and score award. aggroCount rises once per chase and falls when the officer spawns
+ * (the car still chasing counts again), when the chase ends, or when a counted car is destroyed;
+ * every destroyed car also lowers spawnbot.countbot.
  */
 using UnityEngine;
 using UnityEngine.AI;
@@ -217,6 +217,7 @@ public class Car : MonoBehaviour
 							target = new Vector3(res_Car.transform.position.x, transform.position.y, res_Car.transform.position.z);
 							if (!migalka_sound.isPlaying) { migalka_sound.Play(); }
 							agent.SetDestination(target);
+							agent.Resume();
 							agent.stoppingDistance = 4;
 							agent.autoTraverseOffMeshLink = true;
 							// At 5 the red light shows; at 10 or above blue shows and the counter
@@ -243,6 +244,7 @@ public class Car : MonoBehaviour
 									// and spawncop limits each car to one officer.
 									Instantiate(prefab, gameObject.transform.position + new Vector3(Random.Range(-5, 5), 0, Random.Range(-5, 5)), Quaternion.identity);
 									GameController.Instance.aggroCount--;
+									oneshot = false;
 									spawncop = true;
 								}
 							}
@@ -266,6 +268,7 @@ public class Car : MonoBehaviour
 						// gives back a count the car still holds.
 						if (migalka_sound.isPlaying) { migalka_sound.Stop(); }
 						next_wp();
+						agent.Resume();
 					}
 					}
 				else next_wp();

@@ -50,6 +50,7 @@ public class Death_man : MonoBehaviour
 		GameController.Instance.scores += 10;	
 		GameController.Instance.PlayerXPAdd (10);
 		GameObject ragdoll = Instantiate(BotRagDoll,transform.position, Quaternion.Euler(new Vector3(Random.Range (-5f, 5f),180f,Random.Range(-5f,5f))));
+		gameObject.SetActive(false);
 		Destroy(gameObject);
 	}
 

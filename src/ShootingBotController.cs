@@ -56,7 +56,7 @@ public class ShootingBotController : MonoBehaviour
                 animator.SetBool("Shoot_b", false);
                 animatorW.SetBool("Shoot_b", false);
                     animator.Play("Walking");
-                if (!agent.isActiveAndEnabled)
+                if (agent.isActiveAndEnabled)
                         agent.Resume();
                 if (agent.isActiveAndEnabled && agent.isOnNavMesh)
                 {

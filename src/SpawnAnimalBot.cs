@@ -91,7 +91,7 @@ public class SpawnAnimalBot : MonoBehaviour {
 			{
 				int botc = bots.Count;
 				int gbotc = Bots.Count;
-				if(gbotc < maxBotsInSpawnPoint)
+				if(botc < maxBotsInSpawnPoint)
 				{
 					md = 99999f;
 					for(int i=0; i<botc; i++)
@@ -120,7 +120,7 @@ public class SpawnAnimalBot : MonoBehaviour {
 						{
 							g = Instantiate( 
 								Resources.Load("Bots/" + prefabNames[ Random.Range(0, prefabNames.Length) ]) , 
-								transform.position + new Vector3(Random.Range(-2.0f, 2.0f), transform.position.y+1.0f ,Random.Range(-2.0f, 2.0f)), 
+								transform.position + new Vector3(Random.Range(-2.0f, 2.0f), 1.0f ,Random.Range(-2.0f, 2.0f)), 
 								Quaternion.Euler( new Vector3(0.0f, Random.Range(0, 359), 0.0f) )
 							) as GameObject;
 						}
@@ -129,7 +129,7 @@ public class SpawnAnimalBot : MonoBehaviour {
 						{
 							g = Instantiate( 
 								Resources.Load("Bots/" + birdPrefabNames[ Random.Range(0, birdPrefabNames.Length) ]), 
-								transform.position + new Vector3(0.0f, transform.position.y + Random.Range(5.0f, 10.0f) ,0.0f), 
+								transform.position + new Vector3(0.0f, Random.Range(5.0f, 10.0f) ,0.0f), 
 								Quaternion.Euler( new Vector3(0.0f, Random.Range(0, 359), 0.0f) )
 							) as GameObject;
 						}

@@ -86,7 +86,7 @@ public class Weapon : MonoBehaviour
                 playerController = wp.GetComponent<PlayerController>();
             if (weaponType == WeaponType.Bow)
                 if (arrowPrefab == null)
-                    arrowPrefab = Resources.Load("Prefabs/ArrowPrefab.prefab");
+                    arrowPrefab = Resources.Load("Prefabs/ArrowPrefab");
             if (weaponType == WeaponType.FishingRod)
                 if (playerRbody == null)
                     playerRbody = playerController.GetComponent<Rigidbody>();
@@ -148,7 +148,7 @@ public class Weapon : MonoBehaviour
             else
                 canFire = true;
         }
-        if (isBot)
+        else if (isBot)
         {
             canFire = false;
             if (hasSound)

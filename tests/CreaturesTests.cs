@@ -13,6 +13,7 @@ public class CreaturesTests : GameTest
     static string At(Vector3 v) { return FormattableString.Invariant($"{v.x} {v.y} {v.z}"); }
     static T[] All<T>() where T : Object { return Object.FindObjectsOfType<T>(); }
     static int Named(string name) { return Engine.SceneObjectsWithInactive().Count(g => g.name == name); }
+    static object AnimatorState(GameObject g) { return ((System.Collections.IDictionary)typeof(Animator).GetField("ints", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(g.GetComponentInChildren<Animator>()))["State"]; }
 
     /// <summary>Level 3 spawns every 2 s; waits until the spawner has made an animal.</summary>
     SpawnAnimalBot SpawnOne(string spawner, params string[] names)
@@ -38,6 +39,7 @@ public class CreaturesTests : GameTest
         Cmd("wait 12");
         Assert.True(wolf.GetComponent<AnimalBotController>().currentDistance < 2.2f);
         Assert.True(s.pd.healthCurrent < 100);
+        Assert.Equal((int)BotState.Attack, AnimatorState(wolf));
 
         Cmd("click AnimalSpawn/BotWolf(Clone) GetHit 10");
         Assert.Equal(0.75f, wolf.GetComponentInChildren<BotHPBar>().redBar.localScale.x, 2);
@@ -64,7 +66,10 @@ public class CreaturesTests : GameTest
     {
         PlayerPrefs.SetInt("CurrLvl", 3);
         GameScene s = StartGame();
+        Cmd("move AnimalSpawn 0 1 100");
+        foreach (SpawnAnimalBot sp in All<SpawnAnimalBot>()) sp.maxBotsInSpawnPoint = 1;   // the cap holds for each spawn point
         GameObject boar = SpawnOne("AnimalSpawn", "BotBoar").bots[0];
+        Assert.Equal(2, boar.transform.position.y);
         GameObject fish = SpawnOne("FishSpawn").bots[0];
         Assert.Equal("BotFish(Clone)", fish.name);
         Assert.True(fish.transform.position.y < s.water.transform.position.y);
@@ -78,6 +83,8 @@ public class CreaturesTests : GameTest
         Cmd("move FPSController 0 1 -60");
         Assert.False(boar);
         Assert.DoesNotContain(boar, SpawnAnimalBot.Bots);
+        Cmd("move FPSController 0 1 -10");
+        Assert.True(SpawnOne("AnimalSpawn").bots[0]);   // the despawned animal leaves its spawn point free
         NoErrors();
     }
 
@@ -95,6 +102,10 @@ public class CreaturesTests : GameTest
         Assert.Equal(1, s.gc.aggroCount);
         Assert.True(Vector3.Distance(p.transform.position, s.player.transform.position) < 5);
         Assert.True(s.pd.healthCurrent < 100);
+        s.gc.status = 0;
+        Vector3 at = p.transform.position;
+        Cmd("wait 1");
+        Assert.NotEqual(at, p.transform.position);   // the bot halted by its attack patrols again
 
         p.GetComponent<Player>().health = -1;
         Cmd("wait 0.1");
@@ -103,6 +114,22 @@ public class CreaturesTests : GameTest
         Assert.Equal(10, s.gc.scores);
         Assert.Equal(10, s.gc.playerXP);
         Assert.Equal(1, Named("Ragdoll(Clone)"));
+        NoErrors();
+    }
+
+    [Fact]
+    public void BotGunWithBulletsFiresOnceATriggerAndNotWhileEmpty()
+    {
+        StartGame();
+        Object.Instantiate(Resources.Load("Bots/Police"), new Vector3(10, 1, 0), Quaternion.identity);
+        Cmd("wait 0.1");
+        Weapon gun = Get("Police(Clone)/Weapons/Arm/Pistol").GetComponent<Weapon>();
+        gun.bulletsInMag = 1;
+        Cmd("click Police(Clone)/Weapons/Arm/Pistol SetActive true");
+        Cmd("click Police(Clone)/Weapons/Arm/Pistol Fire");
+        Cmd("wait 1.1");
+        Assert.Equal(0, gun.bulletsInMag);
+        Assert.False(gun.canFire);
         NoErrors();
     }
 
@@ -236,9 +263,21 @@ public class CreaturesTests : GameTest
         Assert.True(Vector3.Distance(cop.transform.position, s.player.transform.position) < 10);
         Cmd("wait 1");
         Assert.Equal(All<Car>().Count(c => c.spawncop), All<BotController>().Length);
+        Vector3 at = cop.transform.position;
+        Cmd("move FPSController " + At(at + new Vector3(-20, 0.5f, 0)));
+        Cmd("wait 0.5");
+        Assert.NotEqual(at, cop.transform.position);   // the stopped car chases again from 10 to 30 units
+        Cmd("move FPSController 0 1 0");
+        Cmd("wait 1");
+        Assert.Equal(0, s.gc.aggroCount);
+        Cmd("move FPSController " + At(cop.transform.position + new Vector3(-8, 0.5f, 0)));
+        Cmd("wait 0.2");
         s.gc.status = 0;
         Cmd("wait 0.1");
         Assert.False(cop.migalka_sound.isPlaying);
+        at = cop.transform.position;
+        Cmd("wait 0.5");
+        Assert.NotEqual(at, cop.transform.position);   // and drives on when the chase ends
         NoErrors();
     }
 
