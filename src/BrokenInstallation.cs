@@ -2,8 +2,13 @@ using UnityEngine;
 
 public class BrokenInstallation : MonoBehaviour
 {
-    GameObject[] stations = GameObject.FindGameObjectsWithTag("Station");
+    GameObject[] stations;
     public bool stationDestroy = false;
+
+    void Awake()
+    {
+        stations = GameObject.FindGameObjectsWithTag("Station");
+    }
 
     public void BrokenStationTransform()
     {

@@ -22,6 +22,10 @@ public class CamSwipe: MonoBehaviour {
             {
                 touchPositions.Add(touch.position);
             }
+            if (touch.phase == TouchPhase.Canceled)
+            {
+                touchPositions.Clear();
+            }
             if (touch.phase == TouchPhase.Ended)
             {
                 if (touchPositions.Count == 0)

@@ -26,6 +26,7 @@ public class ChangeObjectToPrefab : MonoBehaviour {
 		if (doIt) {
 			for (int i = 0; i < objects.Length; i++) {
 				Transform t = objects[i];
+				if (t == null) continue;
 				GameObject s = Instantiate(prefab, t.position, t.rotation) as GameObject;
 				s.name = prefab.name;
 				s.transform.parent = this.transform;

@@ -40,6 +40,7 @@ public class FPS_DoorTrigger : MonoBehaviour
 		if (PlayerInside)
 		{
 			fps_nearDoor.ChangeDoorsCounter(-1, isExternal, this);
+			PlayerInside = false;
 		}
 	}
 

@@ -20,7 +20,8 @@ public class MapaPosition : MonoBehaviour {
     void OnEnable()
     {
         tr = transform;
-        tr.localPosition = new Vector3(pltr.position.x * kx + cx, pltr.position.z * ky + cy, 0);       
+        if (pltr != null)
+            tr.localPosition = new Vector3(pltr.position.z * kx + cx, pltr.position.x * ky + cy, 0);       
     }
 
     // Обновление
@@ -30,7 +31,7 @@ public class MapaPosition : MonoBehaviour {
         if (pltr != null)
         {
             tr.localPosition = new Vector3(pltr.position.z * kx + cx, pltr.position.x * ky + cy, 0);
-            tr.rotation = new Quaternion();
+            tr.rotation = Quaternion.identity;
         }
         else {           
             tr.localPosition = new Vector3(90000, 90000);

@@ -21,8 +21,8 @@ public class StationPoint : MonoBehaviour {
 	}
 
 	void OnEnable() {
-		tr.localPosition = new Vector3(pltr.position.x*kx+cx, pltr.position.z*ky+cy, 0);
-		trs.localPosition = new Vector3(stnn.position.x*kx+cx, stnn.position.z*ky+cy, 0);
+		tr.localPosition = new Vector3(pltr.position.z*kx+cx, pltr.position.x*ky+cy, 0);
+		trs.localPosition = new Vector3(stnn.position.z*kx+cx, stnn.position.x*ky+cy, 0);
 	}
 
 	// Update is called once per frame

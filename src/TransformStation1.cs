@@ -35,7 +35,7 @@ public class TransformStation1 : MonoBehaviour {
 
 		if (PlayerPrefs.HasKey ("PS2X") && PlayerPrefs.HasKey ("PS2Y") && PlayerPrefs.HasKey ("PS2Z")) {
 
-			transform.position = GameObject.Find("station1").transform.position;
+			transform.position = new Vector3 (PlayerPrefs.GetInt ("PS2X"), PlayerPrefs.GetInt ("PS2Y"), PlayerPrefs.GetInt ("PS2Z"));
 		}
 
 		Debug.Log("###########POSITION"+rr);

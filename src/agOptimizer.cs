@@ -25,7 +25,7 @@ public class agOptimizer : MonoBehaviour
 
     void Update()
     {
-        for (int i = 0; i < steps; i++)
+        for (int i = 0; i < steps && gos.Length > 0; i++)
         {
             x++;
             if (x >= gos.Length) x = 0;

@@ -183,10 +183,12 @@ public class WorldTests : GameTest
         Near(new Vector3(-10 * kx + cx, 30 * ky + cy, 0), Get("StationMarker").transform.localPosition);
         Near(new Vector3(-10 * kx + cx, 30 * ky + cy, 0), Get("StationMarker2").transform.localPosition);
 
-        // Opening the map again places the markers in OnEnable.
+        // Opening the map again places the markers in OnEnable, as Update does.
         Get("Map").SetActive(false);
+        Cmd("move station 5 0 40");
         Get("Map").SetActive(true);
-        Near(new Vector3(30 * kx + cx, -10 * ky + cy, 0), Get("StationMarker").transform.localPosition);
+        Near(new Vector3(40 * kx + cx, 5 * ky + cy, 0), Get("StationMarker").transform.localPosition);
+        Near(new Vector3(40 * kx + cx, 5 * ky + cy, 0), Get("StationMarker2").transform.localPosition);
         Get("PlayerMarker").GetComponent<MapaPosition>().pltr = null;
         Cmd("wait 0.02");
         Assert.Equal(new Vector3(90000, 90000, 0), Get("PlayerMarker").transform.localPosition);
