@@ -73,6 +73,7 @@ public partial class GameScene
         Obj("DeadFish", new Vector3(5, 0, 5), world).AddComponent<FishItem>();
         WaterLoot box = Obj("WaterBox", new Vector3(-60, 0, 60), world).AddComponent<WaterLoot>();
         box.isRandomBox = true;
+        Box(box.gameObject, Vector3.one, true);
         WaterLoot barrel = Obj("WaterBarrel", new Vector3(-64, 0, 60), world).AddComponent<WaterLoot>();
         barrel.isFinite = false;
         barrel.lootsCount = 2;

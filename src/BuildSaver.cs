@@ -110,7 +110,7 @@ public class BuildSaver : MonoBehaviour {
 	public void LoadAllBuilds()
 	{
 		currentNum = (!PlayerPrefs.HasKey("currentNum")) ? 0 : PlayerPrefs.GetInt ("currentNum");
-		currentNum = 0;
+		int savedNum = currentNum;
 		// A slot is rebuilt only when its type key exists and is not Fists. The prefab is looked
 		// up by the stored type name and placed at the saved position and Euler rotation.
 		for (int aa = 0; aa < builds.Length;aa++) {
@@ -118,6 +118,7 @@ public class BuildSaver : MonoBehaviour {
 			{
 				if (PlayerPrefs.GetString ("bd" + aa + "t") != ItemType.Fists.ToString ()) {
 					GameObject gg = Instantiate (ItemsSetup.Instance.GetPrefab(PlayerPrefs.GetString ("bd" + aa + "t")), new Vector3 (PlayerPrefs.GetFloat ("bd" + aa + "x"), PlayerPrefs.GetFloat ("bd" + aa + "y"), PlayerPrefs.GetFloat ("bd" + aa + "z")), Quaternion.Euler (PlayerPrefs.GetFloat ("bd" + aa + "a"), PlayerPrefs.GetFloat ("bd" + aa + "b"), PlayerPrefs.GetFloat ("bd" + aa + "c")));
+					currentNum = aa - 1;
 					AddBuild (ItemsSetup.Instance.GetType(PlayerPrefs.GetString ("bd" + aa + "t")), gg.transform);
 						// Missing loot keys fall back to zero entries, the type name None and a
 						// count of 0.
@@ -136,6 +137,7 @@ public class BuildSaver : MonoBehaviour {
 					}
 			}
 		}
+		currentNum = savedNum;
 	}
 
 	/// <summary>

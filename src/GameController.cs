@@ -161,7 +161,7 @@ public class GameController : MonoBehaviour
 
         kPrefs = PlayerPrefs.GetInt("Castle1", 0);
         Debug.Log("Preeeefs " + kPrefs);
-        for (int i = 0; i < kPrefs; i++)
+        for (int i = 0; i < kPrefs && i < castleNew.Length; i++)
         {
             Instance.castleNew[i].SetActive(true);
             if (i < 9)
@@ -232,7 +232,8 @@ public class GameController : MonoBehaviour
         float daytime = !PlayerPrefs.HasKey("daytime") ? 0f : PlayerPrefs.GetFloat("daytime");
         foreach (ItemType it in System.Enum.GetValues(typeof(ItemType)))
         {
-            LoadItem(it);
+            if (it != ItemType.Fists)
+                LoadItem(it);
         }
         if (PlayerPrefs.HasKey("PPX") && PlayerPrefs.HasKey("PPY") && PlayerPrefs.HasKey("PPZ") && PlayerPrefs.HasKey("PRX") && PlayerPrefs.HasKey("PRY") && PlayerPrefs.HasKey("PRZ"))
         {
@@ -281,11 +282,11 @@ public class GameController : MonoBehaviour
                 for (int c = 0; c < count[t]; c++)
                 {
                     Instance.ConsumeItem(type[t]);
-                    for (int i = 0; i < kPrefs; i++)
+                    for (int i = 0; i < kPrefs && i < castleNew.Length; i++)
                     {
                         Instance.castleNew[i].SetActive(true);
                         Instance.castleOld.SetActive(false);
-                        if (kPrefs <= 9)
+                        if (i < 9)
                         {
                             Instance.kozli[i].SetActive(false);
                         }
@@ -548,7 +549,7 @@ public class GameController : MonoBehaviour
     }
     public void ProcessLoot(Collider other, bool isEnter)
     {
-        btnLoot.SetActive(isEnter);
+        btnLoot.SetActive(isEnter || lootsInRange.Any(l => l != null && l != other));
         if (isEnter)
         {
             if (!lootsInRange.Contains(other))
@@ -597,14 +598,14 @@ public class GameController : MonoBehaviour
             {
                 if (lootsInRange.Contains(other))
                     lootsInRange.Remove(other);
-                if (li.type != ItemType.Bottle && li.doDestroyObject)
+                if (li != null && li.type != ItemType.Bottle && li.doDestroyObject)
                     Destroy(other.gameObject);
             }
             if (lootsInRange.Count <= 0)
             {
                 btnLoot.SetActive(false);
             }
-            if (li.doDestroyObject)
+            if (li != null && li.doDestroyObject)
             {
                 Destroy(li.gameObject);
                 btnLoot.SetActive(false);

@@ -91,7 +91,7 @@ public class PlayerController : MonoBehaviour
     {
         isActive = false;
         Debug.LogWarning("YOU WIN!");
-        GameController.Instance.ScreenLose.SetActive(true);
+        GameController.Instance.ScreenWin.SetActive(true);
         GameController.Instance.HideJOY();
 
         Time.timeScale = 0;

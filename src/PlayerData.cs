@@ -261,7 +261,8 @@ public class PlayerData : MonoBehaviour
 	public void UpdateWater()
 	{
 		waterCurrent = Mathf.Clamp(waterCurrent, 0, waterMax);
-		barWater.SetCurrent((int)waterCurrent);
+		if(barWater)
+			barWater.SetCurrent((int)waterCurrent);
 	}
 
 	// _____________ PUBLIC FUNCTIONS TO MODIFY PARAMETERS

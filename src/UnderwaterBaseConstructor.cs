@@ -60,7 +60,8 @@ public class UnderwaterBaseConstructor : MonoBehaviour
 	{
 
 		int rand = Random.Range(0, MaxDoors);
-		buildSaver.AddBuild(recipeDetailsBuildings.recipe.result, CurrentBaseModuleModel.transform);
+		if (CurrentBaseModuleModel != null)
+			buildSaver.AddBuild(recipeDetailsBuildings.recipe.result, CurrentBaseModuleModel.transform);
 
 		// Dropping the reference leaves the placed module in the scene, so the next SelectModule
 		// will not destroy it.

@@ -170,6 +170,7 @@ public class BuildingTests : GameTest
         Cmd("click BtnStation onClick");
         Cmd("click BtnStation onClick");
         Assert.True(s.gc.castleNew.All(p => p.activeSelf));
+        Assert.True(s.gc.kozli.All(k => !k.activeSelf));
         Assert.False(InventoryBackpack.Instance.itemsDictionary.ContainsKey(ItemType.WallSection));
         Assert.True(s.gc.NextMission.activeSelf);
 
@@ -184,6 +185,41 @@ public class BuildingTests : GameTest
         Assert.Equal(1, s.gc.CurrentLevel);
         Assert.True(s.gc.castleNew.All(p => p.activeSelf));
         Assert.True(s.gc.kozli.All(k => !k.activeSelf));
+
+        // The next mission's build counts past the last part; a game saved then still starts.
+        for (int i = 0; i < 2; i++) s.gc.LootTheItem(ItemType.WallSection);
+        for (int i = 0; i < 3; i++) s.gc.LootTheItem(ItemType.Stone);
+        Cmd("move FPSController 0 1 0");
+        Cmd("move FPSController -40 1 40");
+        Cmd("click BtnStation onClick");
+        Assert.Equal(15, s.gc.kPrefs);
+        Assert.True(s.gc.NextMission.activeSelf);
+        Cmd("click BtnSave onClick");
+        Restart();
+        s = StartGame();
+        Assert.True(InventoryBackpack.Instance.itemsDictionary.ContainsKey(ItemType.Fists));
+        NoErrors();
+    }
+
+    [Fact]
+    public void ModulesPastTheLastSlotReplaceTheOldestAlsoAfterALoad()
+    {
+        GameScene s = StartGame();
+        Cmd("wait 0.3");
+        OpenBuildingMode();
+        Cmd("click RecipeU_Corridor_I onClick");
+        for (int i = 0; i < 19; i++) Cmd("press T");
+        Cmd("click RecipeU_SmallRoom onClick");
+        Cmd("press T");
+        Cmd("click BtnSave onClick");
+
+        Restart();
+        s = StartGame();
+        Cmd("wait 0.3");
+        OpenBuildingMode();
+        Cmd("click RecipeU_Corridor_I onClick");
+        Cmd("press T");
+        Assert.Contains(s.gc.buildsaver.builds, b => b.it == ItemType.U_SmallRoom);
         NoErrors();
     }
 

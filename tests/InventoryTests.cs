@@ -34,6 +34,13 @@ public class InventoryTests : GameTest
         Cmd("click GameController LootTheItem");
         Assert.False(s.gc.btnLoot.activeSelf);
         Assert.Equal(0, Count(ItemType.Banana));
+
+        // A water box is tagged Loot but holds no LootItem: the button hides, the box stays.
+        Cmd("move FPSController -60 1 60");
+        Assert.True(s.gc.btnLoot.activeSelf);
+        Cmd("click BtnLoot onClick");
+        Assert.False(s.gc.btnLoot.activeSelf);
+        Assert.True(Get("WaterBox"));
         NoErrors();
     }
 

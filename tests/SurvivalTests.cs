@@ -43,6 +43,11 @@ public class SurvivalTests : GameTest
         Weapon pistol = s.wc.weapons[3];
         Assert.Equal(pistol.bulletsInMag + " / " + pistol.bulletsMag * 12, s.pd.WeaponStats.text);
         Assert.Contains("WeaponStats: text=\"" + s.pd.WeaponStats.text + "\"", Screen());
+
+        // A scene without a water bar, as Awake allows, still updates the stats.
+        s.pd.barWater = null;
+        Cmd("press P");
+        Assert.Equal(1000000, s.gc.scores);
         NoErrors();
     }
 
@@ -70,7 +75,7 @@ public class SurvivalTests : GameTest
     }
 
     [Fact]
-    public void DeathPricesANewLifeThatTheScoresBuyBack()
+    public void DeathPricesANewLifeThatTheScoresBuyBackAndAWinShowsTheWinScreen()
     {
         GameScene s = StartGame();
         s.gc.scores = 450;
@@ -98,6 +103,11 @@ public class SurvivalTests : GameTest
         Assert.Equal(1, Time.timeScale);
         Assert.Equal(GameState.Play, s.pd.gameState);
         Assert.True(JoystickShown(s));
+
+        Cmd("click FPSController Win");
+        Assert.True(s.gc.ScreenWin.activeSelf);
+        Assert.False(s.gc.ScreenLose.activeSelf);
+        Assert.False(s.pc.isActive);
     }
 
     [Fact]
