@@ -94,7 +94,7 @@ public class InventoryBackpack : InventoryPanel {
 
 	public void UpdateItemsCount () {
 
-		var count = itemsDictionary.Count;
+		var count = GameController.Instance.playerData.counterGathered.Count;
 
 		List<ItemType> gathered = new List<ItemType> ();
 
@@ -104,11 +104,11 @@ public class InventoryBackpack : InventoryPanel {
 			}
 		}
 
-		List<ItemType> existing = items.Select (ii => ii.type).ToList ();
+		List<ItemType> existing = itemsDictionary.Values.Select (ii => ii.type).ToList ();
 
 		List<ItemType> inexist = gathered.Except (existing).ToList();
 
-		var needupdate = items.Where (ii => GameController.Instance.playerData.counterGathered [(int)ii.type] != ii.count).Select (ii => ii.type).ToList();
+		var needupdate = itemsDictionary.Values.Where (ii => GameController.Instance.playerData.counterGathered [(int)ii.type] != ii.count).Select (ii => ii.type).ToList();
 		needupdate.AddRange (inexist);
 
 		foreach (var it in needupdate) {

@@ -150,7 +150,7 @@ public class InventoryBackpackBox : InventoryPanel
 
     public void UpdateItemsCount()
     {
-        var size = itemsDictionary.Count;
+        var size = GameController.Instance.playerData.counterGathered.Count;
 
         var itemTypes = new List<ItemType>();
         for (var i = 0; i < size; i++)
@@ -161,11 +161,11 @@ public class InventoryBackpackBox : InventoryPanel
             }
         }
 
-        var temp1 = items.Select(ii => ii.type).ToList();
+        var temp1 = itemsDictionary.Values.Select(ii => ii.type).ToList();
 
         var temp2 = itemTypes.Except(temp1).ToList();
 
-        var temp3 = items.Where(ii => GameController.Instance.playerData.counterGathered[(int) ii.type] != ii.count)
+        var temp3 = itemsDictionary.Values.Where(ii => GameController.Instance.playerData.counterGathered[(int) ii.type] != ii.count)
             .Select(ii => ii.type).ToList();
 
         temp3.AddRange(temp2);
@@ -173,7 +173,8 @@ public class InventoryBackpackBox : InventoryPanel
         foreach (var type in temp3)
         {
             var count = GameController.Instance.playerData.counterGathered[(int) type];
-            UpdateItemCount(type, count);
+            UpdateItemCount(type, count, true);
+            InventoryBackpack.Instance.UpdateItemCount(type, count);
         }
     }
 }

@@ -20,7 +20,7 @@ public class InventoryEquipped : InventoryPanel {
 	public override void OnDrop (PointerEventData eventData) {
 		base.OnDrop (eventData);
 
-		if (InventoryItem.itemBeingDragged != null) {
+		if (InventoryItem.itemBeingDragged != null && InventoryItem.itemBeingDragged.parentInventory == this) {
 			GameController.Instance.weaponController.ChangeWeaponTo(InventoryItem.itemBeingDragged.type);
 		}
 	}

@@ -58,7 +58,7 @@ public class InventoryHotPanel : InventoryPanel {
 	}
 
 	public void UpdateItemsCount () {
-		foreach (var it in items) {
+		foreach (var it in new List<InventoryItem> (itemsDictionary.Values)) {
 			var c = GameController.Instance.playerData.counterGathered [(int)it.type];
 			if (c > 0) {
 				it.count = c;

@@ -56,7 +56,7 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 			return _showCount;
 		}
 		set {
-			countText.enabled = true;
+			countText.enabled = value;
 			_showCount = value;
 		}
 	}
@@ -197,6 +197,7 @@ public class InventoryItem : MonoBehaviour, IBeginDragHandler, IDragHandler, IEn
 	public void Poot () {
 		Box_pack.Instance.UpdateItemCount (type, count);
 		InventoryBackpack.Instance.RemoveItemFull (type);
+		InventoryHotPanel.Instance.RemoveItem (type);
 		InventoryBackpackBox.Instance.RemoveItem (type, true);
 	}
 

@@ -63,7 +63,7 @@ public class RecipesWindow : MonoBehaviour
             recipeItems.First().ItemClick();
         }
         UpdateAvailability();
-        changeReclist( "UnderwaterWeapons");
+        changeReclist(GameController.Instance.playerData.recList.ToString());
     }
      public void changeReclist(string recipetype)
      {

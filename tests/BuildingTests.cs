@@ -125,7 +125,7 @@ public class BuildingTests : GameTest
         // The inventory's recipes still show afterwards.
         Cmd("click BtnExitBuildingMode onClick");
         Cmd("click BtnInventory onClick");
-        Assert.Contains("RecipeDetails/Name: text=\"Machete\"", Screen());
+        Assert.Contains("RecipeDetails/Name: text=\"Campfire\"", Screen());
         NoErrors();
     }
 

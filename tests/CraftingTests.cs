@@ -60,11 +60,14 @@ public class CraftingTests : GameTest
         Assert.Contains("Tabs/TabChemistry: image=tabActive", Screen());
         Assert.Contains("Tabs/TabWeapons: image=tabInactive", Screen());
 
-        // Opening again: OnEnable lists the player's list, then changeReclist puts the underwater weapons in its place.
+        // Opening again lists the player's list: Main, or the craft area's.
         Cmd("click BtnCloseInventory onClick");
         Cmd("click BtnInventory onClick");
-        Assert.Equal(new[] { "Machete" }, Listed());
-        Assert.Contains("RecipeDetails/Name: text=\"Machete\"", Screen());
+        Assert.Equal(new[] { "Campfire", "Stone Axe", "Rope" }, Listed());
+        Assert.Contains("RecipeDetails/Name: text=\"Campfire\"", Screen());
+        Cmd("click BtnCloseInventory onClick");
+        Cmd("move FPSController 40 1 -40");
+        Assert.Equal(new[] { "Knife", "Axe", "Bow", "Arrow", "Fishing Pole" }, Listed());
         NoErrors();
     }
 

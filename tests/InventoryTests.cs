@@ -166,6 +166,21 @@ public class InventoryTests : GameTest
         Assert.Equal(new[] { ItemType.Banana, ItemType.Berries, ItemType.Coconut, ItemType.Knife }, InventoryHotPanel.Instance.itemsDictionary.Keys);
         Assert.Contains("Backpack/WoodInventoryItem(Clone)", Screen());
         Assert.Contains("Backpack/CampfireInventoryItem(Clone)", Screen());
+
+        // A weapon dragged from the hot panel is not equipped: the equipped panel takes the backpack's alone.
+        Cmd("drag HotPanel/KnifeInventoryItem(Clone) Equipped");
+        Assert.Equal(ItemType.Fists, s.wc.currentWeaponType);
+        Assert.Equal(new[] { ItemType.Fists }, InventoryEquipped.Instance.itemsDictionary.Keys);
+
+        // A hot item put into a chest leaves the hot panel, which takes it again once looted.
+        Cmd("click BtnCloseInventory onClick");
+        LootAt(50);
+        Cmd("click BackpackBox/BananaInventoryItem(Clone) ItemClick");
+        Cmd("click BtnCloseBox onClick");
+        s.gc.LootTheItem(ItemType.Banana);
+        Cmd("click BtnInventory onClick");
+        Cmd("drag Backpack/BananaInventoryItem(Clone) HotPanel");
+        Assert.True(InventoryHotPanel.Instance.itemsDictionary[ItemType.Banana]);
         NoErrors();
     }
 
