@@ -40,7 +40,7 @@ public class TransformStation : MonoBehaviour {
 			random2 = 8;
 
 		}
-		rr = Random.Range(random1,random2);
+		rr = Random.Range(random1,random2 + 1);
 		transform.position = GameController.Instance.stations[rr].transform.position;
 
 		if (PlayerPrefs.HasKey ("PS1X") && PlayerPrefs.HasKey ("PS1Y") && PlayerPrefs.HasKey ("PS1Z")) {

@@ -30,7 +30,7 @@ public class TransformStation1 : MonoBehaviour {
 			random2 = 8;
 
 		}
-		rr = Random.Range(random1,random2);
+		rr = Random.Range(random1,random2 + 1);
 		transform.position = GameController.Instance.stations[rr].transform.position;
 
 		if (PlayerPrefs.HasKey ("PS2X") && PlayerPrefs.HasKey ("PS2Y") && PlayerPrefs.HasKey ("PS2Z")) {

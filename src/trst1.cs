@@ -35,9 +35,9 @@ public class trst1 : MonoBehaviour
 			start = 6;
 			finish = 8;
 		}
-		// Int Random.Range excludes finish, so Count 1 gives index 0 or 1, 2 gives 3 or 4, 3 gives
-		// 6 or 7, and any other Count gives 0.
-		rr = Random.Range(start, finish);
+		// finish is included, so Count 1 gives index 0 to 2, 2 gives 3 to 5, 3 gives 6 to 8, and
+		// any other Count gives 0.
+		rr = Random.Range(start, finish + 1);
 		transform.position = GameController.Instance.stations[rr].transform.position;
 		if ((PlayerPrefs.HasKey("PS2X")) && (PlayerPrefs.HasKey("PS2Y")) && (PlayerPrefs.HasKey("PS2Z")))
 		{

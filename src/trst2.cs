@@ -34,9 +34,9 @@ public class trst2 : MonoBehaviour
 			start = 6;
 			finish = 8;
 		}
-		// Because finish is excluded, the picks are indices 0–1, 3–4 or 6–7, and any other Count
+		// Because finish is included, the picks are indices 0–2, 3–5 or 6–8, and any other Count
 		// falls back to 0.
-		rr = Random.Range(start, finish);
+		rr = Random.Range(start, finish + 1);
 		transform.position = GameController.Instance.stations[rr].transform.position;
 		if ((PlayerPrefs.HasKey("PS3X")) && (PlayerPrefs.HasKey("PS3Y")) && (PlayerPrefs.HasKey("PS3Z")))
 		{

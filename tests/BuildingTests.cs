@@ -254,9 +254,9 @@ public class BuildingTests : GameTest
     {
         GameScene s = StartGame();
         Vector3 Spot(int i) { return s.gc.stations[i].transform.position; }
-        Assert.Contains(Get("station0").transform.position, new[] { Spot(0), Spot(1) });
-        Assert.Contains(Get("station1").transform.position, new[] { Spot(3), Spot(4) });
-        Assert.Contains(Get("station2").transform.position, new[] { Spot(6), Spot(7) });
+        Assert.Contains(Get("station0").transform.position, new[] { Spot(0), Spot(1), Spot(2) });
+        Assert.Contains(Get("station1").transform.position, new[] { Spot(3), Spot(4), Spot(5) });
+        Assert.Contains(Get("station2").transform.position, new[] { Spot(6), Spot(7), Spot(8) });
         Cmd("click station0 activate");
         Assert.True(s.gc.DynamiteMessage.activeSelf);
         Cmd("click BrokenInstallation BrokenStationTransform");
