@@ -13,7 +13,6 @@ public class CreaturesTests : GameTest
     static string At(Vector3 v) { return FormattableString.Invariant($"{v.x} {v.y} {v.z}"); }
     static T[] All<T>() where T : Object { return Object.FindObjectsOfType<T>(); }
     static int Named(string name) { return Engine.SceneObjectsWithInactive().Count(g => g.name == name); }
-    static object AnimatorState(GameObject g) { return ((System.Collections.IDictionary)typeof(Animator).GetField("ints", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(g.GetComponentInChildren<Animator>()))["State"]; }
 
     /// <summary>Level 3 spawns every 2 s; waits until the spawner has made an animal.</summary>
     SpawnAnimalBot SpawnOne(string spawner, params string[] names)
@@ -39,7 +38,7 @@ public class CreaturesTests : GameTest
         Cmd("wait 12");
         Assert.True(wolf.GetComponent<AnimalBotController>().currentDistance < 2.2f);
         Assert.True(s.pd.healthCurrent < 100);
-        Assert.Equal((int)BotState.Attack, AnimatorState(wolf));
+        Assert.Equal((int)BotState.Attack, wolf.GetComponentInChildren<Animator>().GetInteger("State"));
 
         Cmd("click AnimalSpawn/BotWolf(Clone) GetHit 10");
         Assert.Equal(0.75f, wolf.GetComponentInChildren<BotHPBar>().redBar.localScale.x, 2);

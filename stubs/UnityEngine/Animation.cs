@@ -20,6 +20,7 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { floats[name] = value; }
         public float GetFloat(string name) { return floats.TryGetValue(name, out float v) ? v : 0f; }
         public void SetInteger(string name, int value) { ints[name] = value; }
+        public int GetInteger(string name) { return ints.TryGetValue(name, out int v) ? v : 0; }
         public void Play(string stateName) { }
     }
 
