@@ -18,30 +18,30 @@ public class TransformStation : MonoBehaviour {
 		
 		}
 
-		int rr = 0;
-		int random1 = 0;
-		int random2 =0;
+		int index = 0;
+		int start = 0;
+		int finish =0;
 
 		if (Count == 1) {// 1 point
 
-			random1 = 0;
-			random2 = 2;
+			start = 0;
+			finish = 2;
 
 		}
 		if (Count == 2) {// 2 point
 
-			random1 = 3;
-			random2 = 5;
+			start = 3;
+			finish = 5;
 
 		}
 		if (Count == 3) {// 3 point
 
-			random1 = 6;
-			random2 = 8;
+			start = 6;
+			finish = 8;
 
 		}
-		rr = Random.Range(random1,random2 + 1);
-		transform.position = GameController.Instance.stations[rr].transform.position;
+		index = Random.Range(start,finish + 1);
+		transform.position = GameController.Instance.stations[index].transform.position;
 
 		if (PlayerPrefs.HasKey ("PS1X") && PlayerPrefs.HasKey ("PS1Y") && PlayerPrefs.HasKey ("PS1Z")) {
 			Debug.Log("Load ST1 from PP");
@@ -51,6 +51,6 @@ public class TransformStation : MonoBehaviour {
 				PlayerPrefs.GetInt ("PS1Z"));
 		}
 
-		Debug.Log("###########POSITION"+rr);
+		Debug.Log("###########POSITION"+index);
 	}
 }

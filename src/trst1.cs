@@ -12,12 +12,11 @@ public class trst1 : MonoBehaviour
 
 	void Start()
 	{
-		int coretemp1 = PlayerPrefs.GetInt("ST2D", 0);
-		if (PlayerPrefs.HasKey("ST2D") && coretemp1 == 1)
+		if (PlayerPrefs.HasKey("ST2D") && PlayerPrefs.GetInt("ST2D", 0) == 1)
 		{
 			Destroy(gameObject);
 		}
-		int rr = 0;
+		int index = 0;
 		int start = 0;
 		int finish = 0;
 		if (Count == 1)
@@ -37,8 +36,8 @@ public class trst1 : MonoBehaviour
 		}
 		// finish is included, so Count 1 gives index 0 to 2, 2 gives 3 to 5, 3 gives 6 to 8, and
 		// any other Count gives 0.
-		rr = Random.Range(start, finish + 1);
-		transform.position = GameController.Instance.stations[rr].transform.position;
+		index = Random.Range(start, finish + 1);
+		transform.position = GameController.Instance.stations[index].transform.position;
 		if ((PlayerPrefs.HasKey("PS2X")) && (PlayerPrefs.HasKey("PS2Y")) && (PlayerPrefs.HasKey("PS2Z")))
 		{
 			Debug.Log("Load ST2 from PP");

@@ -11,12 +11,11 @@ public class trst2 : MonoBehaviour
 
 	void Start()
 	{
-		int coretemp2 = PlayerPrefs.GetInt("ST3D", 0);
-		if (PlayerPrefs.HasKey("ST3D") && coretemp2 == 1)
+		if (PlayerPrefs.HasKey("ST3D") && PlayerPrefs.GetInt("ST3D", 0) == 1)
 		{
 			Destroy(gameObject);
 		}
-		int rr = 0;
+		int index = 0;
 		int start = 0;
 		int finish = 0;
 		if (Count == 1)
@@ -36,13 +35,13 @@ public class trst2 : MonoBehaviour
 		}
 		// Because finish is included, the picks are indices 0–2, 3–5 or 6–8, and any other Count
 		// falls back to 0.
-		rr = Random.Range(start, finish + 1);
-		transform.position = GameController.Instance.stations[rr].transform.position;
+		index = Random.Range(start, finish + 1);
+		transform.position = GameController.Instance.stations[index].transform.position;
 		if ((PlayerPrefs.HasKey("PS3X")) && (PlayerPrefs.HasKey("PS3Y")) && (PlayerPrefs.HasKey("PS3Z")))
 		{
 			Debug.Log("Load ST3 from PP");
 			transform.position = new Vector3(PlayerPrefs.GetInt("PS3X"), PlayerPrefs.GetInt("PS3Y"), PlayerPrefs.GetInt("PS3Z"));
 		}
-		Debug.Log("###########POSITION" + rr);
+		Debug.Log("###########POSITION" + index);
 	}
 }
