@@ -2,12 +2,12 @@ using UnityEngine;
 
 public class Coin : MonoBehaviour
 {
-    float _a;
-    float _y;
+    float phase;
+    float startY;
     public int addMoney;
     // Use this for initialization
     void Start () {
-        _y = transform.position.y;
+        startY = transform.position.y;
         transform.Rotate(90, 0, 0);
     }
 	
@@ -23,8 +23,8 @@ public class Coin : MonoBehaviour
 
 	// Update is called once per frame
 	void Update () {
-        _a += Time.deltaTime*2f;
-        transform.position = new Vector3(transform.position.x, _y + Mathf.Sin(_a) * 0.125f, transform.position.z);
+        phase += Time.deltaTime*2f;
+        transform.position = new Vector3(transform.position.x, startY + Mathf.Sin(phase) * 0.125f, transform.position.z);
         transform.Rotate(new Vector3(0, 0, 150) * Time.deltaTime);
     }
 }

@@ -27,10 +27,10 @@ public class countobject : MonoBehaviour {
     public Vector3 boxsize; public Vector3 height;
 
     private void Update() {
-        StartC(); StartB();
+        DestroyNamed(); AddBoxColliders();
     }
 
-    void StartC() {
+    void DestroyNamed() {
         if (oneshot) {
             prefab = gameObject.GetComponentsInChildren<Transform>();
             count = prefab.Length;
@@ -46,7 +46,7 @@ public class countobject : MonoBehaviour {
         }
     }
 
-    void StartB() {
+    void AddBoxColliders() {
         if (boxadd) {
             prefab = gameObject.GetComponentsInChildren<Transform>();
             count = prefab.Length;

@@ -15,17 +15,17 @@ public class FPS_DoorTrigger : MonoBehaviour
 	// Use this for initialization
 	void Start()
 	{
-		FPS_DoorTrigger[] doorgos = transform.parent.GetComponentsInChildren<FPS_DoorTrigger>();
+		FPS_DoorTrigger[] triggers = transform.parent.GetComponentsInChildren<FPS_DoorTrigger>();
 
 		// If the first child trigger is on this side, the second is taken as the opposite one, so
 		// the pair must be the first two triggers under the parent.
-		if (doorgos[0].isExternal != isExternal)
+		if (triggers[0].isExternal != isExternal)
 		{
-			oppositeSide = doorgos[0];
+			oppositeSide = triggers[0];
 		}
 		else
 		{
-			oppositeSide = doorgos[1];
+			oppositeSide = triggers[1];
 
 		}
 	}
