@@ -31,7 +31,7 @@ public class TreeController : MonoBehaviour
 	private Rigidbody rbody;
 	private bool hasFruits = true;
 	private float timer;
-	private Vector3 position;
+	private Vector3 offset;
 
 	public CraftingRecipe loot;
 
@@ -126,12 +126,12 @@ public class TreeController : MonoBehaviour
 	{
 		if (coconut != null)
 		{
-			position = new Vector3(Random.Range(-1f, 1f), 0f, Random.Range(-1f, 1f));
-			Instantiate(coconut, transform.position + position, Quaternion.identity);
-			position = new Vector3(Random.Range(-1f, 1f), 0f, Random.Range(-1f, 1f));
-			Instantiate(coconut, transform.position + position, Quaternion.identity);
-			position = new Vector3(Random.Range(-1f, 1f), 0f, Random.Range(-1f, 1f));
-			Instantiate(coconut, transform.position + position, Quaternion.identity);
+			offset = new Vector3(Random.Range(-1f, 1f), 0f, Random.Range(-1f, 1f));
+			Instantiate(coconut, transform.position + offset, Quaternion.identity);
+			offset = new Vector3(Random.Range(-1f, 1f), 0f, Random.Range(-1f, 1f));
+			Instantiate(coconut, transform.position + offset, Quaternion.identity);
+			offset = new Vector3(Random.Range(-1f, 1f), 0f, Random.Range(-1f, 1f));
+			Instantiate(coconut, transform.position + offset, Quaternion.identity);
 		}
 	}
 

@@ -62,9 +62,9 @@ public class UnderwaterCamera : MonoBehaviour
 
 			waterSound.Play();
 			waterSound.PlayOneShot(splash, 0.6f);
-			foreach (GameObject odx in barOxygenObjects)
+			foreach (GameObject bar in barOxygenObjects)
 			{
-				odx.SetActive(true);
+				bar.SetActive(true);
 			}
 			foreach (AudioSource ws in waterBreeze)
 			{
@@ -94,9 +94,9 @@ public class UnderwaterCamera : MonoBehaviour
 
 			waterSound.Stop();
 			waterSound.PlayOneShot(splash, 0.3f);
-			foreach (GameObject odx in barOxygenObjects)
+			foreach (GameObject bar in barOxygenObjects)
 			{
-				odx.SetActive(false);
+				bar.SetActive(false);
 			}
 
 			foreach (AudioSource ws in waterBreeze)
