@@ -11,9 +11,7 @@ public class RandomSound : MonoBehaviour {
     }
 	
 	IEnumerator Play () {
-        int l = sounds.Length;
-        int r = Random.Range(0, l);    
-        snd.clip = sounds[r];
+        snd.clip = sounds[Random.Range(0, sounds.Length)];
         yield return new WaitForSeconds(1);
         snd.Play();
     }

@@ -15,7 +15,7 @@ public class Resizer : MonoBehaviour
 
 
 	public void ResizeGUI() {
-		k=(float)w/h;
+		k=w/h;
 		cw = Screen.width;
 		ch = Screen.height;
 		ck = cw/ch;

@@ -7,10 +7,6 @@ public class SmoothFollowTarget : MonoBehaviour {
 
 	void Update () {
 
-		Vector3 p;
-		Vector3 v = target.position;
-
-		p = new Vector3(v.x,target.position.y * height, target.position.z);
-		transform.position = p;
+		transform.position = new Vector3(target.position.x,target.position.y * height, target.position.z);
 	}
 }
