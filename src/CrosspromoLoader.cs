@@ -88,8 +88,8 @@ public class CrosspromoLoader : MonoSingleton<CrosspromoLoader>
                     // Hashing the whole entry text means a repeated identical entry is skipped,
                     // while changing any field produces a new id and a new entry.
                     string jsonHash = MD5Hash(data[i].ToString());
-                    var link = processedItems.FindIndex(itm => itm.id == jsonHash);
-                    if (link < 0)
+                    var index = processedItems.FindIndex(itm => itm.id == jsonHash);
+                    if (index < 0)
                     {
                         string url = ClearString(data[i].GetField(fieldsToCheck[0]).str);
                         string iconUrl = ClearString(data[i].GetField(fieldsToCheck[1]).str);
