@@ -10,7 +10,7 @@ public class ShopReward : MonoBehaviour {
 
 	public void AddMoney () {
 		GBNHZbtnReward button = GetComponent<GBNHZbtnReward>();
-		int r =Mathf.RoundToInt(GBNHZinit.GetDelay("reward" + button.rewardType));
-		GameController.Instance.scores += r;
+		int reward =Mathf.RoundToInt(GBNHZinit.GetDelay("reward" + button.rewardType));
+		GameController.Instance.scores += reward;
 	}
 }
