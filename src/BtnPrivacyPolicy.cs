@@ -22,7 +22,6 @@ public class BtnPrivacyPolicy : MonoBehaviour {
 	}
 
 	public void OpenPolicy() {
-		string url = MELTALOR.CompanyInfo.Struct.policy;
-		Application.OpenURL(url);
+		Application.OpenURL(MELTALOR.CompanyInfo.Struct.policy);
 	}
 }
