@@ -725,8 +725,7 @@ public class GameController : MonoBehaviour
     }
     public void Equip(ItemType type)
     {
-        var _item = InventoryBackpack.Instance.itemsDictionary[type];
-        var item = Instantiate(_item);
+        var item = Instantiate(InventoryBackpack.Instance.itemsDictionary[type]);
         item.parentInventory = InventoryBackpack.Instance;
         InventoryEquipped.Instance.AddItem(item);
         weaponController.ChangeWeaponTo(type);
@@ -895,7 +894,7 @@ public class GameController : MonoBehaviour
         PlayerPrefs.SetString("tutor", "true");
         Debug.Log("DELETOOL");
         PlayerPrefs.SetInt("t", 1);
-        cccrtb = true;
+        reloadPending = true;
     }
     public void ReplayLevel()
     {
@@ -992,7 +991,7 @@ public class GameController : MonoBehaviour
         PlayerPrefs.SetString("tutor", "true");
         Debug.Log("DELETOOL");
         PlayerPrefs.SetInt("t", 1);
-        cccrtb = true;
+        reloadPending = true;
         Debug.Log("Currlvlv  " + CurrentLevel);
     }
     void ClearItem(ItemType it)
@@ -1000,8 +999,8 @@ public class GameController : MonoBehaviour
         PlayerPrefs.DeleteKey("item" + ((int)it).ToString());
     }
 
-    float cccrt = 0;
-    bool cccrtb = false;
+    float reloadTimer = 0;
+    bool reloadPending = false;
     public float timeScale = 1;
     public float detailLevel = 1;
 
@@ -1105,14 +1104,14 @@ public class GameController : MonoBehaviour
     {
         AgreessionControl();
 
-        if (cccrtb)
+        if (reloadPending)
         {
-            cccrt += Time.unscaledDeltaTime;
-            if (cccrt > 0.7f)
+            reloadTimer += Time.unscaledDeltaTime;
+            if (reloadTimer > 0.7f)
             {
                 Application.LoadLevel("game");
                 Time.timeScale = 1;
-                cccrtb = false;
+                reloadPending = false;
             }
         }
     }
