@@ -6,7 +6,7 @@ public class IngredientItem : MonoBehaviour {
     private Image _icon;
     private Image _bgrImage;
     private Text _text;
-    private string Recname;
+    private string ingredientName;
     public Color greenColor = Color.green;
     public Color redColor = Color.red;
     public bool isEnough = false;
@@ -65,7 +65,7 @@ public class IngredientItem : MonoBehaviour {
 
     public void SetCount(int count)
     {
-        text.text = string.Format("{0} {1}/{2}",Recname ,count, ingredient.count);
+        text.text = string.Format("{0} {1}/{2}",ingredientName ,count, ingredient.count);
         if (count < ingredient.count)
         {
             bgrImage.color = redColor;
@@ -101,7 +101,7 @@ public class IngredientItem : MonoBehaviour {
     {
         SetIngredient(ingr);
         SetIcon(ingr.type);
-        Recname = SetName(ingr.type);
+        ingredientName = SetName(ingr.type);
         UpdateCount();
     }
 

@@ -161,16 +161,16 @@ public class InventoryBackpackBox : InventoryPanel
             }
         }
 
-        var temp1 = itemsDictionary.Values.Select(ii => ii.type).ToList();
+        var existing = itemsDictionary.Values.Select(ii => ii.type).ToList();
 
-        var temp2 = itemTypes.Except(temp1).ToList();
+        var missing = itemTypes.Except(existing).ToList();
 
-        var temp3 = itemsDictionary.Values.Where(ii => GameController.Instance.playerData.counterGathered[(int) ii.type] != ii.count)
+        var needUpdate = itemsDictionary.Values.Where(ii => GameController.Instance.playerData.counterGathered[(int) ii.type] != ii.count)
             .Select(ii => ii.type).ToList();
 
-        temp3.AddRange(temp2);
+        needUpdate.AddRange(missing);
 
-        foreach (var type in temp3)
+        foreach (var type in needUpdate)
         {
             var count = GameController.Instance.playerData.counterGathered[(int) type];
             UpdateItemCount(type, count, true);

@@ -30,14 +30,14 @@ public class LootItem : MonoBehaviour {
                 {
                     whatToLoot[ir] = new CraftingIngredient();
 
-                    foreach (var itemav in ItemsSetup.Instance.itemsDictionary.Keys)
+                    foreach (var itemType in ItemsSetup.Instance.itemsDictionary.Keys)
                     {
                         if (UnityEngine.Random.Range(0, RandomK) == 1)
                         {
-                            if (ItemsSetup.Instance.itemsDictionary[itemav].usingType == ItemUsingType.Poot || ItemsSetup.Instance.itemsDictionary[itemav].usingType == ItemUsingType.Eat)
-                                if (ItemsSetup.Instance.itemsDictionary[itemav].type != ItemType.Fists)
+                            if (ItemsSetup.Instance.itemsDictionary[itemType].usingType == ItemUsingType.Poot || ItemsSetup.Instance.itemsDictionary[itemType].usingType == ItemUsingType.Eat)
+                                if (ItemsSetup.Instance.itemsDictionary[itemType].type != ItemType.Fists)
                                 {
-                                    whatToLoot[ir].type = itemav;
+                                    whatToLoot[ir].type = itemType;
                                     whatToLoot[ir].count = UnityEngine.Random.Range(1, 3);
                                     break;
                                 }

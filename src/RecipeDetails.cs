@@ -57,14 +57,14 @@ public class RecipeDetails : MonoBehaviour {
 	}
 
 	public bool CheckCanCraft () {
-		bool yes = true;
+		bool canCraft = true;
 
 		for (int q = 0; q < recipe.ingredients.Length; q++) {
 			if (!ingredients [q].isEnough) {
-				yes = false;
+				canCraft = false;
 				break;
 			}
 		}
-		return yes;
+		return canCraft;
 	}
 }

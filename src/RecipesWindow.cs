@@ -97,13 +97,13 @@ public class RecipesWindow : MonoBehaviour
     {
         foreach (var recipeItem in recipeItems)
         {
-            var flag = true;
+            var available = true;
             foreach (var ingr in recipeItem.craftingRecipe.ingredients)
             {
                 if (!InventoryBackpack.Instance.itemsDictionary.ContainsKey(ingr.type) ||
                     ingr.count > InventoryBackpack.Instance.itemsDictionary[ingr.type].count)
                 {
-                    flag = false;
+                    available = false;
                     break;
                 }
             }
@@ -111,7 +111,7 @@ public class RecipesWindow : MonoBehaviour
             var colors = recipeItem.button.colors;
             var buttonImage = recipeItem.GetComponent<Image>();
 
-            buttonImage.sprite = flag ? ActiveSprite : inActiveSprite;
+            buttonImage.sprite = available ? ActiveSprite : inActiveSprite;
         }
     }
 }
