@@ -34,7 +34,7 @@ public class BuildSaver : MonoBehaviour {
 
 	public Build[] builds;
 
-	private int k;
+	private int frames;
 	private GameObject g;
 	public int currentNum;
 	/// <summary>
@@ -124,13 +124,13 @@ public class BuildSaver : MonoBehaviour {
 						// count of 0.
 						if (gg.GetComponent<LootItem> ()) {
 							int l = PlayerPrefs.GetInt ("bd" + aa + "Lenght", 0);
-							LootItem larr = gg.GetComponent<LootItem> ();
-							larr.whatToLoot = new CraftingIngredient[l];
-							larr.own = true;
+							LootItem loot = gg.GetComponent<LootItem> ();
+							loot.whatToLoot = new CraftingIngredient[l];
+							loot.own = true;
 							for (int i = 0; i < l; i++) {
-								larr.whatToLoot [i] = new CraftingIngredient ();
-								larr.whatToLoot [i].type = ItemsSetup.Instance.GetType(PlayerPrefs.GetString ("bd" + aa + "type" + i, "None"));
-								larr.whatToLoot [i].count = PlayerPrefs.GetInt ("bd" + aa + "count" + i, 0);
+								loot.whatToLoot [i] = new CraftingIngredient ();
+								loot.whatToLoot [i].type = ItemsSetup.Instance.GetType(PlayerPrefs.GetString ("bd" + aa + "type" + i, "None"));
+								loot.whatToLoot [i].count = PlayerPrefs.GetInt ("bd" + aa + "count" + i, 0);
 
 							} 
 						}
@@ -141,15 +141,15 @@ public class BuildSaver : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// k reaches 10 on the tenth Update. The eleventh Update sets it to 20 and loads, so loading
+	/// frames reaches 10 on the tenth Update. The eleventh Update sets it to 20 and loads, so loading
 	/// happens exactly once.
 	/// </summary>
 	void Update()
 	{
-		if (k < 10) {
-			k += 1;
+		if (frames < 10) {
+			frames += 1;
 		} else {
-			if(k==10){k = 20;LoadAllBuilds();}
+			if(frames==10){frames = 20;LoadAllBuilds();}
 		}
 	}
 }

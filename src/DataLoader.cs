@@ -13,8 +13,8 @@ public class DataLoader : MonoBehaviour {
 	private string[] strLines;
 	private string[] strLine;
 	private int k;
-	private int t;
-	private bool b;
+	private int waitFrames;
+	private bool waited;
 	void Awake () {
 	}
 
@@ -25,17 +25,16 @@ public class DataLoader : MonoBehaviour {
 	/// </summary>
 	void Update()
 	{
-		if (!b) {
-			t++;
-			if (t > 10) {
-				b = true;
+		if (!waited) {
+			waitFrames++;
+			if (waitFrames > 10) {
+				waited = true;
 			}
 		}
-		if (b) {
+		if (waited) {
 			k++;
 			if (k == 10) {
-				TextAsset tt = Resources.Load ("Data/CraftData") as TextAsset;
-				strLines = tt.text.Split ('\n');
+				strLines = (Resources.Load ("Data/CraftData") as TextAsset).text.Split ('\n');
 				recipes = new CraftingRecipe[strLines.Length];
 				for (int i = 0; i < recipes.Length; i++) {
 					strLine = strLines [i].Split ('\t');
