@@ -16,9 +16,9 @@ public class Creator : MonoBehaviour {
 	public Transform target;
 
 	private GameController gc;
-	private float tk;
-	private float tkr;
-	private MeshFilter rend;
+	private float gridStep;
+	private float angleStep;
+	private MeshFilter meshFilter;
 	private Slider slide;
 	void Awake () {
 		transform.localScale = new Vector3 (0, 0, 0);
@@ -26,9 +26,9 @@ public class Creator : MonoBehaviour {
 		gc.btnCreator.transform.localScale = new Vector3 (0, 0, 0);
 		gc.Slider.transform.localScale = new Vector3 (0, 0, 0);
 		fbGridSize = gc.fbGridSize;
-		tk = fbGridSize*2;
-		tkr = 45;
-		rend = GetComponent<MeshFilter>();
+		gridStep = fbGridSize*2;
+		angleStep = 45;
+		meshFilter = GetComponent<MeshFilter>();
 		slide = GameController.Instance.Slider.GetComponent<Slider>();
 	}
 
@@ -38,14 +38,14 @@ public class Creator : MonoBehaviour {
 	/// </summary>
 	void UpdateObj(ItemType it, Transform tr, int k = 2)
 	{
-		tk = fbGridSize*k;
+		gridStep = fbGridSize*k;
 		tr.eulerAngles = new Vector3(tr.eulerAngles.x,slide.value,tr.eulerAngles.z);
-		tr.position = new Vector3(Mathf.Round(target.position.x/tk)*tk,Mathf.Round(target.position.y/tk)*tk, Mathf.Round(target.position.z/tk)*tk);
+		tr.position = new Vector3(Mathf.Round(target.position.x/gridStep)*gridStep,Mathf.Round(target.position.y/gridStep)*gridStep, Mathf.Round(target.position.z/gridStep)*gridStep);
 	}
 
 	public void UpdateObj2(GameObject obj)
 	{
-		rend.mesh = obj.GetComponent<prefabmesh> ().mesh.mesh;
+		meshFilter.mesh = obj.GetComponent<prefabmesh> ().mesh.mesh;
 		transform.localScale = obj.transform.localScale;
 		transform.rotation = obj.transform.rotation;
 	}
@@ -62,7 +62,7 @@ public class Creator : MonoBehaviour {
 		
 		switch(it)
 		{
-		case ItemType.BStair:tr.position += new Vector3(0,0.2f,0); tr.rotation = Quaternion.Euler(0,Mathf.Round(plrtr.rotation.eulerAngles.y/tkr)*tkr+90, 0);
+		case ItemType.BStair:tr.position += new Vector3(0,0.2f,0); tr.rotation = Quaternion.Euler(0,Mathf.Round(plrtr.rotation.eulerAngles.y/angleStep)*angleStep+90, 0);
 			break;
 		case ItemType.BTable: tr.position += new Vector3(0,0.5f,0);
 			break;
