@@ -40,7 +40,7 @@ public class StatBar : MonoBehaviour {
 			}
 		}
 
-		dx = (float)pcur/(float)pmax;
+		dx = (float)pcur/pmax;
 		if(dx>1)
 		{
 			dx = 1;
@@ -76,7 +76,7 @@ public class StatBar : MonoBehaviour {
 				gameObject.SetActive(false);
 		}
 
-		dx = (float)pcur/(float)pmax;
+		dx = (float)pcur/pmax;
 		if(dx>1)
 		{
 			dx = 1;

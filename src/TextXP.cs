@@ -16,7 +16,7 @@ public class TextXP : MonoBehaviour
 	// Update is called once per frame
 	void Update () 
 	{
-		ind.fillAmount = ((float)(gc.playerXP-gc.playerXPtogetLVLprev)/(float)(gc.playerXPtogetLVL-gc.playerXPtogetLVLprev));
+		ind.fillAmount = ((float)(gc.playerXP-gc.playerXPtogetLVLprev)/(gc.playerXPtogetLVL-gc.playerXPtogetLVLprev));
 		txt.text = gc.playerXP.ToString() + "/" + gc.playerXPtogetLVL.ToString() ;
 	}
 }
