@@ -109,8 +109,8 @@ public class MenuManager : MonoBehaviour {
                     else
                     {
 						int c = 0;
-						string q = "lvl" + (i+1);
-						if (PlayerPrefs.HasKey(q) ){ c = PlayerPrefs.GetInt(q); }
+						string key = "lvl" + (i+1);
+						if (PlayerPrefs.HasKey(key) ){ c = PlayerPrefs.GetInt(key); }
 						if (c >= 0 && c < 4)								
 							{lvlButton[i].transform.Find("Image").GetComponent<UnityEngine.UI.Image>().sprite = star[c];}
                     }                    

@@ -49,7 +49,7 @@ public class WaterLoot : MonoBehaviour
             {
                 whatToLoot[i] = new CraftingIngredient();
                 // Each slot walks the item dictionary and takes the first key whose roll of 0–99
-                // is at or below RandomPercent (3 in 100 when it is 2) and that is a non-Active
+                // is at or below RandomPercent (3 in 100 when it is 2) and that is a non-Fists
                 // Use or Eat item. If no key passes, the slot keeps a default ingredient.
                 foreach (ItemType item in ItemsSetup.Instance.itemsDictionary.Keys)
                 {
