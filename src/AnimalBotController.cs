@@ -45,9 +45,9 @@ public class AnimalBotController : MonoBehaviour
 
 	public bool _isAlive = true;
 	
-	float _runSpeed, _turnSpeed, _attackTimer, _wtmr = 0;
-	float _tmr = 0;
-	float _uwtmr = 0;
+	float _runSpeed, _turnSpeed, _attackTimer, _waitTimer = 0;
+	float _stateTimer = 0;
+	float _borderTimer = 0;
 	float _deadTimer = 6;
 	bool _canAttack = true;
 	Transform _pltr;
@@ -86,9 +86,9 @@ public class AnimalBotController : MonoBehaviour
 	void ChangeState(BotState a)
 	{
 		state = a;
-		if (!withoutAnimations && tt < Time.time)
+		if (!withoutAnimations && _nextAnimationTime < Time.time)
         {
-        	tt = Time.time + 2;
+        	_nextAnimationTime = Time.time + 2;
         	if (!isAnimation) _animator.SetInteger("State", (int)state);
         	if (state == BotState.Idle)
         	{
@@ -122,7 +122,7 @@ public class AnimalBotController : MonoBehaviour
         }
 	}
 	
-	float tt = 0;
+	float _nextAnimationTime = 0;
 	void FixedUpdate()
     {
         if (GameController.Instance.playerData.gameState == GameState.Play)
@@ -131,10 +131,10 @@ public class AnimalBotController : MonoBehaviour
             {
                 if (healthCurrent > 0)
                 {
-                    if (_uwtmr > 0) _uwtmr += Time.deltaTime;
-                    else _uwtmr = 0;
+                    if (_borderTimer > 0) _borderTimer += Time.deltaTime;
+                    else _borderTimer = 0;
                     
-                    if (_uwtmr > 3)
+                    if (_borderTimer > 3)
                     {
                         if (SpawnAnimalBot.Bots.Contains(this.gameObject)) SpawnAnimalBot.Bots.Remove(this.gameObject);
                         transform.parent.GetComponent<SpawnAnimalBot>().bots.Remove(this.gameObject);
@@ -159,23 +159,23 @@ public class AnimalBotController : MonoBehaviour
                         transform.position += transform.forward * _runSpeed * 2.5f * Time.deltaTime;
                     }
 
-                    if (_wtmr > 0) _wtmr -= Time.deltaTime;
-                    else _wtmr = 0;
-                    if (_wtmr == 0)
+                    if (_waitTimer > 0) _waitTimer -= Time.deltaTime;
+                    else _waitTimer = 0;
+                    if (_waitTimer == 0)
                     {
-                        _tmr += Time.deltaTime;
-                        if (_tmr > 2)
+                        _stateTimer += Time.deltaTime;
+                        if (_stateTimer > 2)
                         {
-                            _tmr = 0;
-                            int ss = UnityEngine.Random.Range(0, 10);
+                            _stateTimer = 0;
+                            int roll = UnityEngine.Random.Range(0, 10);
 
-                            if (ss == 1)
+                            if (roll == 1)
                             {
                                 if (botType == BotTypeT.Fish) ChangeState(BotState.Idle);
                                 else ChangeState(BotState.Walk);
                             }
-                            else if (ss == 2) ChangeState(BotState.Run);
-                            else if (ss == 3) ChangeState(BotState.Walk);
+                            else if (roll == 2) ChangeState(BotState.Run);
+                            else if (roll == 3) ChangeState(BotState.Walk);
                         }
 
                         if (currentDistance < distToFollow)
@@ -324,16 +324,16 @@ public class AnimalBotController : MonoBehaviour
 		{
 			if (col.tag == "botBorder" && botType != BotTypeT.Fish)
 			{
-				_wtmr = 3;
+				_waitTimer = 3;
 				_turnSpeed = 0;
 			
 				_tq = transform.rotation;
 				transform.rotation = Quaternion.Euler(new Vector3(0, _tq.eulerAngles.y + 180, 0));
-				_uwtmr += 0.01f;
+				_borderTimer += 0.01f;
 			}
 			else if (withoutAnimations && botType != BotTypeT.Fish)
 			{
-				_wtmr = 3;
+				_waitTimer = 3;
 				_turnSpeed = 0;
 			
 				_tq = transform.rotation;
@@ -344,16 +344,16 @@ public class AnimalBotController : MonoBehaviour
 	
 	void OnTriggerExit(Collider col)
 	{
-		if (col.tag != "Player" && healthCurrent > 0 && col.tag == "botBorder" && botType != BotTypeT.Fish) _uwtmr = 0;
+		if (col.tag != "Player" && healthCurrent > 0 && col.tag == "botBorder" && botType != BotTypeT.Fish) _borderTimer = 0;
 	}
 	
 	void OnCollisionEnter(Collision col)
 	{
 		if (withoutAnimations && botType != BotTypeT.Fish)
 		{
-			if (_wtmr == 0)
+			if (_waitTimer == 0)
 			{
-				_wtmr = 3;
+				_waitTimer = 3;
 				_turnSpeed = 0;
 			
 				_tq = transform.rotation;
