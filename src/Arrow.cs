@@ -10,7 +10,7 @@ public class Arrow : MonoBehaviour{
     public Rigidbody rbody;
     public ConstantForce force;
     public GameObject parentObject;
-    float tdestr;
+    float hitDelay;
 
 
     public bool hasHit;
@@ -19,7 +19,7 @@ public class Arrow : MonoBehaviour{
 
     void Awake()
     {
-        tdestr = 0.3f;
+        hitDelay = 0.3f;
         coll = GetComponent<Collider>();
         rbody = GetComponent<Rigidbody>();
         force = GetComponent<ConstantForce>();
@@ -27,7 +27,7 @@ public class Arrow : MonoBehaviour{
     }
     void Update()
     {
-        tdestr -= Time.deltaTime;
+        hitDelay -= Time.deltaTime;
 
         if (hasHit)
         {
@@ -68,7 +68,7 @@ public class Arrow : MonoBehaviour{
 
     public void OnCollisionEnter(Collision other)
     {
-        if (tdestr < 0)
+        if (hitDelay < 0)
         {
             if (other.gameObject.tag == "Animal")
             {
