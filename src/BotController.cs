@@ -14,7 +14,7 @@ public class BotController : MonoBehaviour
 {
 	public int health;
 	Transform player;
-	Vector3 p_dv;
+	Vector3 playerOffset;
 	NavMeshAgent agent;
 	/// <summary>
 	/// Static initializers run in declaration order, so playerlayer (layer 8) is already set when
@@ -74,7 +74,7 @@ public class BotController : MonoBehaviour
 		curr_point = Point_Man[Random.Range(0, Point_Man.Length)].transform;
 		player = GameController.Instance.pltr;
 		agent = GetComponent<NavMeshAgent>();
-		p_dv = Vector3.zero;
+		playerOffset = Vector3.zero;
 		currenthealth = health;
 		// Above status 3 any weapon mesh may be picked; otherwise weapon 1 is used, which the
 		// attack code plays as a punch.
@@ -126,7 +126,7 @@ public class BotController : MonoBehaviour
 					// A bot that is off the NavMesh cannot path, so it is removed and its aggro
 					// count is given back.
 					if (agent.isOnNavMesh)
-						agent.SetDestination(player.position + p_dv);
+						agent.SetDestination(player.position + playerOffset);
 					else
 					{
 						GameController.Instance.aggroCount -= 1;
@@ -137,7 +137,7 @@ public class BotController : MonoBehaviour
 				
 				// A Gun engages from distance2attack (15 by default); any other weapon only from
 				// distance2meleeattack (5).
-				if (weapons.weapons[weapons.currentWeaponId].weaponType.ToString() == "Gun")
+				if (weapons.weapons[weapons.currentWeaponId].weaponType == WeaponType.Gun)
 				{
 					currentdist = distance2attack;
 					animator.SetFloat("Speed_f", 0.6f);
@@ -154,10 +154,10 @@ public class BotController : MonoBehaviour
 						float rotationY = transform.rotation.eulerAngles.y;
 						transform.rotation = Quaternion.Euler(new Vector3(0f, rotationY, 0f));
 						RaycastHit hit;
-						int layerMask = 1 << 8;
-						Vector3 pos = player.position - transform.position;
-						pos.Normalize();
-						Ray ray = new Ray(transform.position, pos);
+						int layerMask = playerlayer;
+						Vector3 direction = player.position - transform.position;
+						direction.Normalize();
+						Ray ray = new Ray(transform.position, direction);
 						// The ray hits only layer 8, up to 30 units; reaching a collider tagged
 						// Player starts the attack.
 						if (Physics.Raycast(ray, out hit, 30f, layerMask))
@@ -224,7 +224,7 @@ public class BotController : MonoBehaviour
 					curr_point = Point_Man[Random.Range(0, Point_Man.Length)].transform;
 					agent.SetDestination(curr_point.position);
 				}
-				if (agent.remainingDistance < 2.0f) //выбрать случайную точку и сделать ее текущей
+				if (agent.remainingDistance < targetDistance) //выбрать случайную точку и сделать ее текущей
 				{
 					curr_point = Point_Man[Random.Range(0, Point_Man.Length)].transform;
 					agent.SetDestination(curr_point.position);
@@ -272,8 +272,8 @@ public class BotController : MonoBehaviour
 		}
 		// The ragdoll is turned 180 degrees and tilted up to 5 degrees on x and z, then pushed
 		// along world x with an impulse of 10.
-		GameObject bot = Instantiate(BotRagDoll, transform.position, Quaternion.Euler(new Vector3(Random.Range(-5f, 5f), 180, Random.Range(-5f, 5f))));
-		bot.GetComponentInChildren<Rigidbody>().AddForce(10f, 0f, 0f, ForceMode.Impulse);
+		GameObject ragdoll = Instantiate(BotRagDoll, transform.position, Quaternion.Euler(new Vector3(Random.Range(-5f, 5f), 180, Random.Range(-5f, 5f))));
+		ragdoll.GetComponentInChildren<Rigidbody>().AddForce(10f, 0f, 0f, ForceMode.Impulse);
 		// Deactivating stops further Update calls, so Death runs only once even though Destroy
 		// takes effect at the end of the frame.
 		this.gameObject.SetActive(false);
