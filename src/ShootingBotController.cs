@@ -5,7 +5,7 @@ public class ShootingBotController : MonoBehaviour
 {
     public int health;
     Transform player;
-    Vector3 p_dv;
+    Vector3 playerOffset;
     NavMeshAgent agent;
     public bool isActive = true;
     public int state;
@@ -21,21 +21,20 @@ public class ShootingBotController : MonoBehaviour
     public GameObject BotRagDoll;
     public GameObject sndDeath;
     public int botID;
-	int a;
+	int weaponIndex;
     public Material[] Shaders;
     public SkinnedMeshRenderer meshObj;
 
     // Use this for initialization
     void Start()
     {
-        int q = Random.Range(0, Shaders.Length);
-        meshObj.material = Shaders[q];
+        meshObj.material = Shaders[Random.Range(0, Shaders.Length)];
         GameObject.Find("GameController").GetComponent<GameController>().botNum += 1;
         player = GameObject.Find("FPSController").transform;
         agent = GetComponent<NavMeshAgent>();
-        p_dv = Vector3.zero;
+        playerOffset = Vector3.zero;
         state = 0;
-		a = Random.Range (0, 4);
+		weaponIndex = Random.Range (0, 4);
     }
     // Update is called once per frame
     void Update()
@@ -47,7 +46,7 @@ public class ShootingBotController : MonoBehaviour
             {
  
             weapons.ChangeWeaponToZERO();
-			weaponsMesh[a].SetActive(true);
+			weaponsMesh[weaponIndex].SetActive(true);
 
                 animator.SetInteger("WeaponType_int", 0);
                 animator.SetFloat("Speed_f", 0.6f);
@@ -60,7 +59,7 @@ public class ShootingBotController : MonoBehaviour
                         agent.Resume();
                 if (agent.isActiveAndEnabled && agent.isOnNavMesh)
                 {
-                    agent.SetDestination(player.position + p_dv);                
+                    agent.SetDestination(player.position + playerOffset);                
                 }
 
 
@@ -82,7 +81,7 @@ public class ShootingBotController : MonoBehaviour
                 if(Time.frameCount % 80 == 0)
                     {
                         float r = 3f;
-                        p_dv = new Vector3(Random.Range(-1f,1f)*r, 0,Random.Range(-1f,1f)*r);
+                        playerOffset = new Vector3(Random.Range(-1f,1f)*r, 0,Random.Range(-1f,1f)*r);
                     }
                 }
 
@@ -102,7 +101,7 @@ public class ShootingBotController : MonoBehaviour
 
                         weapons.ArtTo(player.position +new Vector3( Random.Range(-0.5f, 0.5f),Random.Range(-0.5f,0.5f),Random.Range(-0.5f,0.5f)));
                         weapons.Fire();
-						weaponsMesh[a].SetActive(false);
+						weaponsMesh[weaponIndex].SetActive(false);
                             if (weapons.currentWeaponId == 0)
                             {
                                 animator.SetInteger("WeaponType_int", 1);
@@ -131,7 +130,7 @@ public class ShootingBotController : MonoBehaviour
                                 animatorW.SetInteger("WeaponType_int", 4);
                                 animatorW.SetBool("Shoot_b", true);
                             }
-							weapons.ChangeWeaponTo(a);
+							weapons.ChangeWeaponTo(weaponIndex);
                     }
             
                     if (Random.Range(0, 30) == 1)
@@ -175,8 +174,8 @@ public class ShootingBotController : MonoBehaviour
 		if (agent.isActiveAndEnabled) {
 			agent.Stop ();
 		}
-		GameObject lol = (GameObject)Instantiate (BotRagDoll ,transform.position, Quaternion.Euler (new Vector3 (Random.Range (-5f, 5f), 180, Random.Range (-5f, 5f))));
-		lol.GetComponent<MaterialChanger> ().ChandeMaterial (meshObj.material);
+		GameObject ragdoll = Instantiate (BotRagDoll ,transform.position, Quaternion.Euler (new Vector3 (Random.Range (-5f, 5f), 180, Random.Range (-5f, 5f))));
+		ragdoll.GetComponent<MaterialChanger> ().ChandeMaterial (meshObj.material);
 	}
 
 
