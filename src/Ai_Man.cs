@@ -61,12 +61,11 @@ public class Ai_Man : MonoBehaviour
 		}
 		// Speed is set again at the top of each Update, so the stop lasts only while the agent
 		// stays within 2 units.
-		if (controller.remainingDistance < 2) {
+		if (controller.remainingDistance < targetDistance) {
 			animator.SetFloat ("speed", 0f);
 			controller.speed = 0f;
 		}
-		var targetDirection = res_Man.transform.position - transform.position;
-		float distance = targetDirection.magnitude;
+		float distance = (res_Man.transform.position - transform.position).magnitude;
 		// Beyond 80 units it despawns and frees its botNum slot, so the spawner can make another.
 		if (distance > lifeDistance) 
 		{ 

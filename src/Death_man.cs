@@ -35,15 +35,15 @@ public class Death_man : MonoBehaviour
 
 	void DeathAction()
 	{
-		GameObject gg;
+		GameObject blood;
 		if (woman) {
-			gg = Instantiate (bloodwoman);
+			blood = Instantiate (bloodwoman);
 		} else {
-			gg = gg = Instantiate (bloodman);
+			blood = Instantiate (bloodman);
 		}
 		// Blood appears 0.8 above the pivot, and the ragdoll faces 180 degrees with up to 5
 		// degrees of random tilt on X and Z.
-		gg.transform.position = new Vector3(transform.position.x, transform.position.y+0.8f, transform.position.z);
+		blood.transform.position = new Vector3(transform.position.x, transform.position.y+0.8f, transform.position.z);
 		// Lowering botNum lets Res_Man spawn a replacement.
 		ai_Man.res_Man.botNum -= 1;
 		GameController.Instance.playerData.barHPobj.gameObject.SetActive(false);

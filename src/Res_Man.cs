@@ -46,10 +46,10 @@ public class Res_Man : MonoBehaviour
 		if (CanMakeBot ()) {
 		
 			botNum+=1;
-			int a = Random.Range (0, 360);
-			Vector3 sss = new Vector3 (radius * Mathf.Sin (a), 0, radius * Mathf.Cos (a));
-			GameObject nb = Instantiate (bot[Random.Range(0,bot.Length)], transform.position + sss, Quaternion.Euler (new Vector3 (0,Random.Range (0, 360),0)));
-			if(nb.GetComponent<Ai_Man>()){nb.GetComponent<Ai_Man> ().res_Man = this;}
+			int angle = Random.Range (0, 360);
+			Vector3 offset = new Vector3 (radius * Mathf.Sin (angle), 0, radius * Mathf.Cos (angle));
+			GameObject newBot = Instantiate (bot[Random.Range(0,bot.Length)], transform.position + offset, Quaternion.Euler (new Vector3 (0,Random.Range (0, 360),0)));
+			if(newBot.GetComponent<Ai_Man>()){newBot.GetComponent<Ai_Man> ().res_Man = this;}
 		}
 	}
 
