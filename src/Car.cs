@@ -140,9 +140,8 @@ public class Car : MonoBehaviour
 			// Within 5 units of current_wp, a random entry of its next_wps becomes the
 			// destination. A waypoint with no successors leaves the car heading to it.
 			int i = Random.Range(0, current_wp.GetComponent<WP>().next_wps.Count);
-			Transform next_wp_tr = current_wp.GetComponent<WP>().next_wps[i].transform;
 			//назначаем случайную следующую точку из списка
-			current_wp = next_wp_tr;
+			current_wp = current_wp.GetComponent<WP>().next_wps[i].transform;
 			agent.SetDestination(current_wp.position);
 		}
 	}
@@ -158,8 +157,8 @@ public class Car : MonoBehaviour
 		GameController.Instance.scores += 10;
 		GameController.Instance.PlayerXPAdd(10);
 		//Анимация взрыва.
-		GameObject sp = Instantiate(GameController.Instance.explosion);
-		sp.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
+		GameObject explosion = Instantiate(GameController.Instance.explosion);
+		explosion.transform.position = new Vector3(transform.position.x, transform.position.y, transform.position.z);
 		Destroy(this.gameObject);
 	}
 	public GameObject carspawnprefab;
