@@ -33,9 +33,9 @@ public class WGranade : MonoBehaviour
             float distance = Vector3.Distance(transform.position, player.transform.position);
             if (distance < 5)
             {
-                int health = (int)((5 - distance) * energy);
+                int damage = (int)((5 - distance) * energy);
 
-                player.GetComponent<Player>().health -= health;
+                player.GetComponent<Player>().health -= damage;
             }
         }
 
@@ -46,9 +46,9 @@ public class WGranade : MonoBehaviour
                 float distance = Vector3.Distance(transform.position, animal.transform.position);
                 if (distance < 5)
                 {
-                    int health = (int)((5 - distance) * energy);
+                    int damage = (int)((5 - distance) * energy);
 
-                    animal.GetComponent<AnimalBotController>().GetHit(health);
+                    animal.GetComponent<AnimalBotController>().GetHit(damage);
                 }
             }
 

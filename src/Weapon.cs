@@ -68,8 +68,8 @@ public class Weapon : MonoBehaviour
     //Flamethrower
     public bool fireBall = false;
     public GameObject fireP;
-    float _ft_max = 0.1f;
-    float _ft_s = 0;
+    float _flameTime = 0.1f;
+    float _flameTimer = 0;
 
     public Animator animator;
     public AnimationType animationType;
@@ -127,8 +127,8 @@ public class Weapon : MonoBehaviour
             canFire = false;
             if (fireBall)
             {
-                _ft_s = _ft_max;
-                fireP.transform.Rotate(0, 0, (float)Random.Range(0, 180));
+                _flameTimer = _flameTime;
+                fireP.transform.Rotate(0, 0, Random.Range(0, 180));
                 fireP.SetActive(true);
             }
 
@@ -231,9 +231,9 @@ public class Weapon : MonoBehaviour
                 {
 
                     Debug.Log("Fish is caught!!!");
-                    LootItem la = this.gameObject.AddComponent<LootItem>() as LootItem;
-                    la.type = ItemType.Fish;
-                    wp.gameController.LootTheItem(la);
+                    LootItem loot = this.gameObject.AddComponent<LootItem>();
+                    loot.type = ItemType.Fish;
+                    wp.gameController.LootTheItem(loot);
                     fishIsCaught = false;
                 }
 
@@ -348,10 +348,10 @@ public class Weapon : MonoBehaviour
             //Fireball
             if (fireBall)
             {
-                if (_ft_s > 0)
+                if (_flameTimer > 0)
                 {
-                    _ft_s -= Time.deltaTime;
-                    if (_ft_s <= 0)
+                    _flameTimer -= Time.deltaTime;
+                    if (_flameTimer <= 0)
                         fireP.SetActive(false);
                 }
             }
@@ -510,8 +510,7 @@ public class Weapon : MonoBehaviour
 
             //Create the granade 
             GameObject granade = Instantiate(
-                        bulletPrefab, transform.position + transform.forward * 1f, transform.rotation)
-                        as GameObject;
+                        bulletPrefab, transform.position + transform.forward * 1f, transform.rotation);
             //Определяем силу 
             granade.GetComponent<Rigidbody>().AddForce(
                     transform.forward * weaponGranade_force + new Vector3(0, 0.5f, 0) * weaponGranade_forceH);

@@ -65,9 +65,9 @@ public class WeaponController : MonoBehaviour
         weapons[currentWeaponId].Fire();
     }
 
-    public void ArtTo(Vector3 _v)
+    public void ArtTo(Vector3 target)
     {
-        arm.LookAt(_v);
+        arm.LookAt(target);
 
         float x = arm.rotation.eulerAngles.x;
         float y = arm.rotation.eulerAngles.y;
@@ -91,7 +91,7 @@ public class WeaponController : MonoBehaviour
         if (i < weapons.Count()) //если итерация цикла попала в допустимый диапазон слотов оружия
         {
             ItemStats item = ItemsSetup.Instance.itemsDictionary[type]; //Получаем доступ к предмету в инвентаре. (точнее его копии)
-            if (weapons[i].weaponType.ToString() == "Gun")
+            if (weapons[i].weaponType == WeaponType.Gun)
             {
                 if (weapons[i].bulletsInMag == 0)
                     weapons[i].StartCoroutine(weapons[i].WeaponRecharge());
@@ -112,7 +112,7 @@ public class WeaponController : MonoBehaviour
     {
         for (int i = 0; i < weapons.Count(); i++)
         {
-            if (weapons[i].weaponType.ToString() == "Gun")
+            if (weapons[i].weaponType == WeaponType.Gun)
             {
                 ItemStats item = ItemsSetup.Instance.itemsDictionary[weapons[i].itemType];
                 SetBullet(item.bullettype, i);
