@@ -7,7 +7,7 @@ public class fireturrel : MonoBehaviour {
 	public float weaponGranade_rotation;
 	public bool canFire;
 	public Transform firepoint;
-	int i;
+	int cooldown;
 	public bool isActive;
 	// Use this for initialization
 	void Start () {
@@ -20,7 +20,7 @@ public class fireturrel : MonoBehaviour {
         {
             firepoint.parent.LookAt(col.gameObject.transform);
             Debug.Log("Fire");
-            GameObject projectile = Instantiate(bulletPrefab, firepoint.position + (firepoint.forward * -10), transform.rotation) as GameObject;
+            GameObject projectile = Instantiate(bulletPrefab, firepoint.position + (firepoint.forward * -10), transform.rotation);
             projectile.GetComponent<Rigidbody>().AddForce(firepoint.forward * weaponGranade_force * (-1) + new Vector3(0, 0.5f, 0) * weaponGranade_forceH);
             if (weaponGranade_rotation != 0)
             {
@@ -32,7 +32,7 @@ public class fireturrel : MonoBehaviour {
             }
             projectile.transform.LookAt(firepoint.forward * 5 + firepoint.position);
             canFire = false;
-            i = 40;
+            cooldown = 40;
         }
     }
 	// Update is called once per frame
@@ -41,8 +41,8 @@ public class fireturrel : MonoBehaviour {
         {
             if (transform.parent.GetComponent<Rigidbody>().isKinematic)
             {
-			i--;
-			if (i <= 0 && canFire == false)
+			cooldown--;
+			if (cooldown <= 0 && canFire == false)
 				canFire = true;
 
             }

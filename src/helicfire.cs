@@ -8,7 +8,7 @@ public class helicfire : MonoBehaviour
     public float weaponGranade_rotation;
     public bool canFire;
     public Transform firepoint;
-    int i;
+    int cooldown;
     public bool isActive;
 	public Vector3 force;
 
@@ -24,13 +24,13 @@ public class helicfire : MonoBehaviour
         if (col.tag == "Player" && canFire)
         {
             Debug.Log("Fire");
-            GameObject go = (GameObject)Instantiate(bulletPrefab, firepoint.position + this.firepoint.forward * -10, this.transform.rotation);
+            GameObject go = Instantiate(bulletPrefab, firepoint.position + this.firepoint.forward * -10, this.transform.rotation);
             force = col.gameObject.transform.position - this.transform.position;
             force.Normalize();
 
             go.transform.GetComponent<Rigidbody>().AddForce(force * Random.Range(10, 50), ForceMode.Impulse);
             canFire = false;
-            i = 40;
+            cooldown = 40;
         }
     }
 
@@ -39,9 +39,9 @@ public class helicfire : MonoBehaviour
 
         if (isActive)
         {
-            i--;
+            cooldown--;
             Debug.Log("CanFire");
-            if (i <= 0)
+            if (cooldown <= 0)
                 if (!canFire)
                     canFire = true;
         }

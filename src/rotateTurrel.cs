@@ -21,8 +21,7 @@ public class rotateTurrel : MonoBehaviour
         {
             if (rigidbodyL.isKinematic)
             {
-                var g = transform.localRotation;
-                if (g.y < -0.3f || transform.localRotation.y > 0.3f)
+                if (transform.localRotation.y < -0.3f || transform.localRotation.y > 0.3f)
                     speed = -speed;
                 transform.Rotate(rotator * speed);
             }
