@@ -47,7 +47,7 @@ public class BotAdder : MonoBehaviour
         if (gm.CanMakeBot())
         {
             var offset = new Vector3(Random.Range(-radius, radius), 0, Random.Range(-radius, radius));
-            Instantiate(bot, transform.position + offset, Quaternion.Euler(new Vector3(0, (float) Random.Range(0, 360), 0)));
+            Instantiate(bot, transform.position + offset, Quaternion.Euler(new Vector3(0, Random.Range(0, 360), 0)));
         }
     }
 }

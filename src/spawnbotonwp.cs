@@ -44,17 +44,15 @@ public class spawnbotonwp : MonoBehaviour {
 						GameObject car = Instantiate (carAIs [CarIndex]) as GameObject;
 
 						car.name = "Car_player1";
-						Transform trans = car.transform;
-
-						trans.position = new Vector3 (Random.Range (WP [i].transform.position.x - 0.5f, WP [i].transform.position.x + 0.5f), WP [i].transform.position.y, Random.Range (WP [i].transform.position.z - 0.5f, WP [i].transform.position.z + 0.5f));
+						car.transform.position = new Vector3 (Random.Range (WP [i].transform.position.x - 0.5f, WP [i].transform.position.x + 0.5f), WP [i].transform.position.y, Random.Range (WP [i].transform.position.z - 0.5f, WP [i].transform.position.z + 0.5f));
 
 						WP wp = WP [i].GetComponent<WP> ();
 
 						Car carAI = car.GetComponent<Car>();
-						int ra = Random.Range (0, wp.next_wps.Count);
-						carAI.target = wp.next_wps [ra].transform.position;
+						int nextIndex = Random.Range (0, wp.next_wps.Count);
+						carAI.target = wp.next_wps [nextIndex].transform.position;
 						carAI.res_Car = res_car;
-						carAI.gameObject.transform.LookAt(wp.next_wps [ra].transform);
+						carAI.gameObject.transform.LookAt(wp.next_wps [nextIndex].transform);
 						carAI.current_wp = wp.transform;
 						carAI.agent = carAI.GetComponent<NavMeshAgent>();
 						carAI.agent.SetDestination(wp.transform.position);
@@ -68,7 +66,7 @@ public class spawnbotonwp : MonoBehaviour {
 
 		}
 	}
-	void randomDestroy()
+	void DestroyFarCars()
 	{
 		Car[] car = FindObjectsOfType<Car>();
 		for (int i = 0; i < car.Length; i++)
@@ -85,7 +83,7 @@ public class spawnbotonwp : MonoBehaviour {
 		if (Time.frameCount % 100 == 1)
 			
 		{
-			randomDestroy();
+			DestroyFarCars();
 			for (int i = 1; i < WP.Length; i++)
 			{
 				if (maxbot > countbot )
@@ -100,17 +98,15 @@ public class spawnbotonwp : MonoBehaviour {
 						GameObject car = Instantiate(carAIs[CarIndex]) as GameObject;
 
 						car.name = "Car_player1";
-						Transform trans = car.transform;
-
-						trans.position = new Vector3(Random.Range(WP[i].transform.position.x - 0.5f, WP[i].transform.position.x + 0.5f), WP[i].transform.position.y, Random.Range(WP[i].transform.position.z - 0.5f, WP[i].transform.position.z + 0.5f));
+						car.transform.position = new Vector3(Random.Range(WP[i].transform.position.x - 0.5f, WP[i].transform.position.x + 0.5f), WP[i].transform.position.y, Random.Range(WP[i].transform.position.z - 0.5f, WP[i].transform.position.z + 0.5f));
 
 						WP wp = WP[i].GetComponent<WP>();
 
 						Car carAI = car.GetComponent<Car>();
-						int ra = Random.Range(0, wp.next_wps.Count);
-						carAI.target = wp.next_wps[ra].transform.position;
+						int nextIndex = Random.Range(0, wp.next_wps.Count);
+						carAI.target = wp.next_wps[nextIndex].transform.position;
 						carAI.res_Car = res_car;
-						carAI.gameObject.transform.LookAt(wp.next_wps[ra].transform);
+						carAI.gameObject.transform.LookAt(wp.next_wps[nextIndex].transform);
 						carAI.current_wp = wp.transform;
 						carAI.agent = carAI.GetComponent<NavMeshAgent>();
 						carAI.agent.SetDestination(wp.transform.position);
